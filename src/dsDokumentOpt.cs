@@ -1414,8 +1414,7 @@ namespace optimaEdi
         public static void importujZodleglejBazy(dsSchematyImportu.ImportSchematRow schemat, bool pokażForm, bool ekranPosredni)
         {
 
-            // The || makes this condition always true, so the pre-procedure runs for every scheme.
-            if (schemat.Isc_PreQuery != null || schemat.Isc_PreQuery != "")
+            if (schemat.Isc_PreQuery != null && schemat.Isc_PreQuery != "")
             {
                 dsDokument.PolaczRemoteSql(schemat);
                 Program.po.addStep("uruchamiam procedurę pre na zdalnej bazie" + schemat.Isc_PreQuery);

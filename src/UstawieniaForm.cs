@@ -1,0 +1,29 @@
+using System;
+using System.Windows.Forms;
+
+namespace optimaEdi
+{
+    /// <summary>
+    /// Edycja ustawień programu; Zapisz zapisuje je dla użytkownika, Anuluj wczytuje zapisane.
+    /// </summary>
+    public partial class UstawieniaForm : Form
+    {
+        public UstawieniaForm()
+        {
+            InitializeComponent();
+            pgUstawienia.SelectedObject = Properties.Settings.Default;
+        }
+
+        private void bZapisz_Click(object sender, EventArgs e)
+        {
+            Properties.Settings.Default.Save();
+            Close();
+        }
+
+        private void bAnuluj_Click(object sender, EventArgs e)
+        {
+            Properties.Settings.Default.Reload();
+            Close();
+        }
+    }
+}
