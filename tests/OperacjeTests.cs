@@ -12,14 +12,14 @@ namespace optimaEdi.Tests
     /// </summary>
     public class OperacjeTests
     {
-        public static FormOperacje Okno()
+        internal static FormOperacje Okno()
         {
             FormOperacje f = new FormOperacje();
             f.Show();
             return f;
         }
 
-        public static void Klik(Form f, string przycisk)
+        internal static void Klik(Form f, string przycisk)
         {
             Stanowisko.Bledy = "";
             using (Stanowisko.Kliknij<Form>(null))

@@ -54,7 +54,7 @@ namespace optimaEdi.Tests
             Assert.Equal(10L, Convert.ToInt64(Stanowisko.Sql(firma, "select Twr_IloscMin from CDN.Towary")));
             Assert.Equal(1L, Convert.ToInt64(Stanowisko.Sql(firma, "select Twr_TwGGIDNumer from CDN.Towary")));
             Assert.Equal(12.5, Convert.ToDouble(Stanowisko.Sql(firma, "select TwC_Wartosc from CDN.TwrCeny join CDN.DefCeny on DfC_Numer = TwC_Numer where DfC_Nazwa = 'Zakupu'")));
-            Assert.Equal(d.Elements[0].OptimaKod, "5900000000024");
+            Assert.Equal("5900000000024", d.Elements[0].OptimaKod);
         }
 
         [Fact]

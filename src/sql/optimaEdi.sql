@@ -38,3 +38,77 @@ SELECT Twr_Nazwa AS TwrNazwa, TrN_DataDok AS Data, TrE_Ilosc AS Ilosc
 FROM CDN.TraNag JOIN CDN.TraElem ON TrE_TrNId = TrN_TrNID JOIN CDN.Towary ON Twr_TwrId = TrE_TwrId
 WHERE TrN_TypDokumentu = 308 AND TrN_Anulowany = 0
 GO
+-- Dziennik importów: co (rodzaj, id źródła) zaimportowano do Optimy, w której sesji i z jakim skutkiem.
+CREATE TABLE dbo.ImportLog (
+    Log_Id INT IDENTITY(1,1) PRIMARY KEY,
+    Log_Rodzaj INT NOT NULL,
+    Log_IdZrodla INT NOT NULL,
+    Log_IdOptima INT NOT NULL DEFAULT 0,
+    Log_SesId INT NOT NULL,
+    Log_Stan INT NOT NULL,
+    Log_Data DATETIME NULL
+)
+GO
+-- Mapowanie symboli rejestrów źródła na symbole Optimy (Sym_Rodzaj jak RodzajImportu).
+CREATE TABLE dbo.SymbolMap (
+    Sym_Id INT IDENTITY(1,1) PRIMARY KEY,
+    Sym_Rodzaj INT NOT NULL DEFAULT 1,
+    Sym_Zrodlo NVARCHAR(30) NOT NULL,
+    Sym_Optima NVARCHAR(30) NOT NULL
+)
+GO
+-- Dekrety źródłowe (nagłówki i pozycje).
+CREATE TABLE dbo.DekNagZrodlo (
+    DeN_DeNId INT PRIMARY KEY,
+    DeN_OObId INT NULL,
+    DeN_Dziennik NVARCHAR(30) NOT NULL,
+    DeN_Storno INT NOT NULL DEFAULT 0,
+    DeN_NrDowodu NVARCHAR(60) NOT NULL DEFAULT '',
+    DeN_Miesiac INT NULL,
+    DeN_DataDok DATETIME NOT NULL,
+    DeN_DataOpe DATETIME NULL,
+    DeN_DataWys DATETIME NULL,
+    DeN_IdentKsieg NVARCHAR(60) NOT NULL DEFAULT '',
+    DeN_Dokument NVARCHAR(60) NOT NULL DEFAULT '',
+    DeN_Kategoria NVARCHAR(30) NOT NULL DEFAULT '',
+    DeN_Rok INT NULL,
+    DeN_TS_Zal DATETIME NULL,
+    DeN_TS_Mod DATETIME NULL
+)
+GO
+CREATE TABLE dbo.DekElemZrodlo (
+    DeE_DeEId INT IDENTITY(1,1) PRIMARY KEY,
+    DeE_DeNId INT NOT NULL,
+    DeE_KontoWn NVARCHAR(30) NOT NULL DEFAULT '',
+    DeE_KontoMa NVARCHAR(30) NOT NULL DEFAULT '',
+    DeE_Kwota DECIMAL(18,2) NOT NULL,
+    DeE_Opis NVARCHAR(255) NOT NULL DEFAULT ''
+)
+GO
+-- Dekrety źródłowe, których jeszcze nie ma w dzienniku importów (ani zaimportowanych, ani błędnych).
+CREATE VIEW dbo.DekNagImpView AS
+SELECT * FROM dbo.DekNagZrodlo
+WHERE NOT EXISTS (SELECT 1 FROM dbo.ImportLog WHERE Log_Rodzaj = 1 AND Log_IdZrodla = DeN_DeNId)
+GO
+-- Rejestry VAT źródłowe: nagłówki i pozycje wg stawek.
+CREATE TABLE dbo.VatNagZrodlo (
+    VaN_VaNId INT PRIMARY KEY,
+    VaN_Rejestr NVARCHAR(30) NOT NULL,
+    VaN_Typ INT NOT NULL DEFAULT 1,
+    VaN_Dokument NVARCHAR(60) NOT NULL DEFAULT '',
+    VaN_DataZap DATETIME NOT NULL,
+    VaN_KntKod NVARCHAR(30) NOT NULL DEFAULT ''
+)
+GO
+CREATE TABLE dbo.VatElemZrodlo (
+    VaE_VaEId INT IDENTITY(1,1) PRIMARY KEY,
+    VaE_VaNId INT NOT NULL,
+    VaE_Stawka DECIMAL(5,2) NOT NULL,
+    VaE_Netto DECIMAL(18,2) NOT NULL,
+    VaE_VAT DECIMAL(18,2) NOT NULL
+)
+GO
+CREATE VIEW dbo.VatNagImpView AS
+SELECT * FROM dbo.VatNagZrodlo
+WHERE NOT EXISTS (SELECT 1 FROM dbo.ImportLog WHERE Log_Rodzaj = 2 AND Log_IdZrodla = VaN_VaNId)
+GO

@@ -90,6 +90,8 @@ namespace CDNBase
                 case "CDN.Magazyny": return new CDNHlmn.Magazyny(this);
                 case "CDN.DefinicjeDokumentow": return new CDNKonfig.DefinicjeDokumentow(this);
                 case "CDN.FormyPlatnosci": return new OP_KASBOLib.FormyPlatnosci(this);
+                case "CDN.Dekrety": return new CDNKH.Dekrety(this);
+                case "CDN.RejestryVAT": return new CDNKH.RejestryVat(this);
             }
             throw new COMException("Optima: nieznany obiekt " + progId);
         }
@@ -220,7 +222,7 @@ namespace CDNBase
             return x;
         }
 
-        public void Delete(object filter)
+        public virtual void Delete(object filter)
         {
             if (l != null) l.RemoveAll(o => Match(o, filter.ToString()));
             else s.Exec("DELETE FROM " + t + " WHERE " + filter);

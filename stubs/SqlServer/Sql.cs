@@ -7,7 +7,8 @@ using SQLitePCL;
 
 class Res
 {
-    public string[] Names, Decl;
+    public string[] Names, Decl, Tab, Org;
+    public int[] Key;
     public List<object[]> Rows;
     public long Count = -1;
     public byte Cmd;
@@ -57,7 +58,7 @@ class Db : IDisposable
                 {
                     string n = raw.sqlite3_bind_parameter_name(st, i).utf8_to_string();
                     if (n == null || ps == null || !ps.TryGetValue(n, out var v)) { err = $"Must declare the scalar variable \"{n}\"."; return res; }
-                    int rc = v switch
+                    _ = v switch
                     {
                         null => raw.sqlite3_bind_null(st, i),
                         long l => raw.sqlite3_bind_int64(st, i, l),
@@ -70,11 +71,14 @@ class Db : IDisposable
                 var r = new Res();
                 if (nc > 0)
                 {
-                    r.Names = new string[nc]; r.Decl = new string[nc]; r.Rows = new List<object[]>(); r.Cmd = 0xC1;
+                    r.Names = new string[nc]; r.Decl = new string[nc]; r.Tab = new string[nc]; r.Org = new string[nc]; r.Key = new int[nc]; r.Rows = new List<object[]>(); r.Cmd = 0xC1;
                     for (int i = 0; i < nc; i++)
                     {
                         r.Names[i] = raw.sqlite3_column_name(st, i).utf8_to_string() ?? "";
                         r.Decl[i] = raw.sqlite3_column_decltype(st, i).utf8_to_string();
+                        r.Tab[i] = raw.sqlite3_column_table_name(st, i).utf8_to_string();
+                        r.Org[i] = raw.sqlite3_column_origin_name(st, i).utf8_to_string();
+                        if (r.Tab[i] != null && raw.sqlite3_table_column_metadata(db, "main", r.Tab[i], r.Org[i], out _, out _, out _, out int pk, out int ai) == 0) r.Key[i] = pk | ai << 1;
                     }
                 }
                 int s;
@@ -145,14 +149,15 @@ class Db : IDisposable
             return Regex.IsMatch(name, @"^[A-Za-z_]\w*$") ? name : "\"" + name + "\"";
         });
         t = Rx(t, @"""((?:big|small|tiny)?int|bit|decimal|numeric|(?:small)?money|float|real|(?:small)?datetime2?|date|time|n?(?:var)?char|n?text|uniqueidentifier|(?:var)?binary|image)""", "$1");
-        t = Rx(t, @"\b(?:BIG)?INT(?:EGER)?\s+IDENTITY\s*(?:\(\s*\d+\s*,\s*\d+\s*\))?(?:\s+NOT\s+NULL)?(?:\s+PRIMARY\s+KEY(?:\s+(?:NON)?CLUSTERED)?)?", "INTEGER PRIMARY KEY AUTOINCREMENT");
+        t = Rx(t, @"\b(?:BIG)?INT(?:EGER)?\s+IDENTITY(?:\s*\(\s*\d+\s*,\s*\d+\s*\))?(?:\s+NOT\s+NULL)?(?:\s+PRIMARY\s+KEY(?:\s+(?:NON)?CLUSTERED)?)?", "INTEGER PRIMARY KEY AUTOINCREMENT");
         t = Rx(t, @"\bSET\s+(?:(?:NOCOUNT|ANSI_\w+|QUOTED_IDENTIFIER|ARITHABORT|XACT_ABORT|FMTONLY|NO_BROWSETABLE|IMPLICIT_TRANSACTIONS|CONCAT_NULL_YIELDS_NULL|NUMERIC_ROUNDABORT)\s+(?:ON|OFF)\b|(?:TEXTSIZE|LOCK_TIMEOUT|DATEFIRST|DEADLOCK_PRIORITY)\s+-?\w+|(?:DATEFORMAT|LANGUAGE)\s+\w+|TRANSACTION\s+ISOLATION\s+LEVEL\s+(?:READ\s+\w+|REPEATABLE\s+READ|SNAPSHOT|SERIALIZABLE))", ";");
         t = Rx(t, @"\bSELECT\s+(SCOPE_IDENTITY\s*\(\s*\)|@@IDENTITY)", ";SELECT $1");
         t = Rx(t, @"\bSCOPE_IDENTITY\s*\(\s*\)|@@IDENTITY\b", "last_insert_rowid()");
         t = Rx(t, @"@@ROWCOUNT\b", "changes()");
         t = Rx(t, @"\bGETDATE\s*\(\s*\)", "(strftime('%Y-%m-%d %H:%M:%f','now','localtime'))");
         t = Rx(t, @"\bISNULL\s*\(", "IFNULL(");
-        t = Rx(t, @"\b(BEGIN|COMMIT|ROLLBACK)\s+TRAN\b", "$1");
+        t = Rx(t, @"\b(BEGIN|COMMIT|ROLLBACK)\s+TRAN(?:SACTION)?\b", ";$1;");
+        t = Rx(t, @"(?<![;,(]\s*|\b(?:AS|BEGIN|THEN|ELSE|DO|OR)\s*)^(?=\s*(?:INSERT|UPDATE|DELETE|CREATE\s+(?:TABLE|VIEW|INDEX|UNIQUE|TRIGGER|OR)|DROP\s+(?:TABLE|VIEW|INDEX|TRIGGER)|ALTER\s+TABLE|COMMIT|ROLLBACK)\b)", ";");
         t = Rx(t, @"\(\s*MAX\s*\)|WITH\s*\(\s*NOLOCK\s*\)|\b(?:NON)?CLUSTERED\b|\bON\s+""PRIMARY""|\bCREATE\s+SCHEMA\s+\S+(?:\s+AUTHORIZATION\s+\S+)?", "");
         t = Rx(t, @"\bCREATE\s+OR\s+ALTER\s+VIEW\s+(\S+)", "DROP VIEW IF EXISTS $1; CREATE VIEW $1");
         t = Rx(t, @"\bCAST\s*\((?<e>(?:[^()]|\((?<d>)|\)(?<-d>))*?)(?(d)(?!))\s+AS\s+(?<t>DATE|DATETIME2?|SMALLDATETIME)\s*\)",

@@ -30,11 +30,15 @@ class Tds
                 {
                     if ((status & 0x08) != 0 && db.InTran) db.Exec("ROLLBACK", null, out _);
                     var w = new BinaryWriter(new MemoryStream());
-                    if (type == 1) Batch(w, Encoding.Unicode.GetString(d, Hdr(d), d.Length - Hdr(d)), null, false);
-                    else if (type == 3) Rpc(w, d);
-                    else if (type == 14) Tm(w, d);
-                    else if (type == 6) Done(w, 0xFD, 0x20, 0, -1);
-                    else { Error(w, "Unsupported TDS packet type " + type); Done(w, 0xFD, 2, 0, -1); }
+                    try
+                    {
+                        if (type == 1) Batch(w, Encoding.Unicode.GetString(d, Hdr(d), d.Length - Hdr(d)), null, false);
+                        else if (type == 3) Rpc(w, d);
+                        else if (type == 14) Tm(w, d);
+                        else if (type == 6) Done(w, 0xFD, 0x20, 0, -1);
+                        else throw new NotSupportedException("TDS packet type " + type);
+                    }
+                    catch (Exception e) { w = new BinaryWriter(new MemoryStream()); Error(w, e.Message); Done(w, 0xFD, 2, 0, -1); }
                     Send(((MemoryStream)w.BaseStream).ToArray());
                 }
             }
@@ -134,11 +138,12 @@ class Tds
     void Batch(BinaryWriter w, string sql, Dictionary<string, object> ps, bool proc)
     {
         var res = db.Exec(sql, ps, out string err);
+        bool key = System.Text.RegularExpressions.Regex.IsMatch(sql, @"NO_BROWSETABLE\s+ON", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         byte tok = proc ? (byte)0xFF : (byte)0xFD;
         for (int i = 0; i < res.Count; i++)
         {
             var r = res[i];
-            if (r.Names != null) Rows(w, r);
+            if (r.Names != null) Rows(w, r, key);
             Done(w, tok, (ushort)(i < res.Count - 1 || err != null || proc ? 1 : 0), r.Cmd, r.Count);
         }
         if (err != null) Error(w, err);
@@ -288,7 +293,7 @@ class Tds
 
     enum K { I4, I8, Bit, Flt, Dec, Dt, Str, Max }
 
-    static void Rows(BinaryWriter w, Res r)
+    static void Rows(BinaryWriter w, Res r, bool key)
     {
         int nc = r.Names.Length;
         var k = new K[nc];
@@ -313,7 +318,7 @@ class Tds
         w.Write((byte)0x81); w.Write((ushort)nc);
         for (int i = 0; i < nc; i++)
         {
-            w.Write(0); w.Write((ushort)0x0009);
+            w.Write(0); w.Write((ushort)(r.Key[i] > 1 ? 0x11 : 0x09));
             switch (k[i])
             {
                 case K.I4: w.Write(new byte[] { 0x26, 4 }); break;
@@ -326,6 +331,21 @@ class Tds
             }
             string n = r.Names[i].Length > 128 ? r.Names[i][..128] : r.Names[i];
             w.Write((byte)n.Length); w.Write(Encoding.Unicode.GetBytes(n));
+        }
+        if (key)
+        {
+            var tabs = r.Tab.Where(x => x != null).Distinct().ToList();
+            var ms = new MemoryStream();
+            foreach (var t in tabs) { ms.WriteByte(1); ms.Write(BitConverter.GetBytes((ushort)t.Length)); ms.Write(Encoding.Unicode.GetBytes(t)); }
+            w.Write((byte)0xA4); w.Write((ushort)ms.Length); w.Write(ms.ToArray());
+            ms = new MemoryStream();
+            for (int i = 0; i < nc; i++)
+            {
+                bool diff = r.Org[i] != null && r.Org[i] != r.Names[i];
+                ms.Write(new byte[] { (byte)(i + 1), (byte)(tabs.IndexOf(r.Tab[i]) + 1), (byte)((r.Tab[i] == null ? 4 : 0) | (r.Key[i] & 1) << 3 | (diff ? 0x20 : 0)) });
+                if (diff) ms.Write(BV(r.Org[i]));
+            }
+            w.Write((byte)0xA5); w.Write((ushort)ms.Length); w.Write(ms.ToArray());
         }
         foreach (var row in r.Rows)
         {
