@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
+using CDNBase;
+using CDNHeal;
+using CDNSrs;
 using DokumentLibrary;
 
 namespace optimaEdi
@@ -178,29 +183,202 @@ namespace optimaEdi
             return plan;
         }
 
+        static string liczba(decimal d)
+        {
+            return d.ToString(CultureInfo.InvariantCulture);
+        }
+
+        static SqlCommand polecenie(string sql, params object[] wartosci)
+        {
+            SqlCommand cmd = new SqlCommand(sql, polacz());
+            for (int i = 0; i < wartosci.Length; i += 2)
+            {
+                cmd.Parameters.AddWithValue((string)wartosci[i], wartosci[i + 1]);
+            }
+            return cmd;
+        }
+
+        const string cenaTowaru = "ISNULL((select TwC_Wartosc from CDN.TwrCeny where TwC_TwrId = Twr_TwrId and TwC_Numer = @Cena), 0)";
+
+        /// <summary>
+        /// Towary do pliku kolektora (pola na pozycjach dow…Idx, jak czyta readKolektor), potem program wysyłania.
+        /// Zero w filtrze oznacza brak filtra; cena 0 to cena z ustawienia ImpIdCeny.
+        /// </summary>
         public static void EksportTowarow(int grupa, int magazyn, int cena, int kontrahent)
         {
-            throw new NotImplementedException("Eksport do kolektora: issue 5");
+            Properties.Settings u = Properties.Settings.Default;
+            SqlCommand cmd = polecenie("select Twr_Kod, Twr_EAN, Twr_Nazwa, " +
+                "ISNULL((select SUM(TwI_Ilosc) from CDN.TwrIlosci where TwI_TwrId = Twr_TwrId and (@Mag = 0 or TwI_MagId = @Mag)), 0) as Ilosc, " + cenaTowaru + " as Cena " +
+                "from CDN.Towary where (@Grupa = 0 or Twr_TwGGIDNumer = @Grupa) and (@Knt = 0 or Twr_KntId = @Knt) order by Twr_Kod",
+                "@Mag", magazyn, "@Cena", cena != 0 ? cena : u.ImpIdCeny, "@Grupa", grupa, "@Knt", kontrahent);
+            int pola = new[] { u.dowEanIdx, u.dowQuantIdx, u.dowPriceIdx, u.dowNameIdx }.Max() + 1;
+            List<string> linie = new List<string>();
+            using (SqlDataReader r = cmd.ExecuteReader())
+            {
+                while (r.Read())
+                {
+                    string[] p = Enumerable.Repeat("", pola).ToArray();
+                    string ean = r.IsDBNull(1) ? "" : r.GetString(1);
+                    decimal c = Convert.ToDecimal(r["Cena"]);
+                    p[u.dowEanIdx] = ean != "" ? ean : r.GetString(0);
+                    p[u.dowQuantIdx] = liczba(Convert.ToDecimal(r["Ilosc"]));
+                    p[u.dowPriceIdx] = u.CenaWgroszach ? Math.Round(c * 100).ToString("0") : liczba(Math.Round(c, 2));
+                    p[u.dowNameIdx] = r.GetString(2).Replace(";", ",");
+                    linie.Add(string.Join(";", p));
+                }
+            }
+            File.WriteAllLines(u.uploadFile, linie);
+            Program.po.addStep("Eksport do kolektora: towarów " + linie.Count);
+            if (!u.PominKolektor)
+            {
+                dsDokument.uruchomProgram(u.uploadPath, u.uploadFile, true);
+            }
         }
 
+        /// <summary>
+        /// Towary ważone (jm kg) do pliku wagi: numer, kod, nazwa i cena brutto; potem program wagi, gdy jest ustawiony.
+        /// </summary>
         public static void EksportNaWage()
         {
-            throw new NotImplementedException("Eksport na wagę: issue 5");
+            Properties.Settings u = Properties.Settings.Default;
+            SqlCommand cmd = polecenie("select Twr_TwrId, Twr_Kod, Twr_Nazwa, ISNULL(Twr_Stawka, 0) as Stawka, " + cenaTowaru + " as Cena from CDN.Towary where Twr_JM = @JM order by Twr_TwrId",
+                "@Cena", u.ImpIdCeny, "@JM", "kg");
+            List<string> linie = new List<string>();
+            using (SqlDataReader r = cmd.ExecuteReader())
+            {
+                while (r.Read())
+                {
+                    decimal brutto = Math.Round(Convert.ToDecimal(r["Cena"]) * (100 + Convert.ToDecimal(r["Stawka"])) / 100, 2);
+                    linie.Add(r["Twr_TwrId"] + ";" + r["Twr_Kod"] + ";" + ((string)r["Twr_Nazwa"]).Replace(";", ",") + ";" + liczba(brutto));
+                }
+            }
+            File.WriteAllLines(u.WagaFile, linie);
+            Program.po.addStep("Eksport na wagę: towarów " + linie.Count);
+            if (u.WagaPath != "")
+            {
+                dsDokument.uruchomProgram(u.WagaPath, u.WagaFile, true);
+            }
         }
 
+        /// <summary>
+        /// Dokument do pliku tekstowego w katalogu: nagłówek (numer, data, kontrahent) i pozycje (EAN lub kod, nazwa, ilość, cena netto lub brutto, stawka).
+        /// </summary>
         public static void EksportDokPCM(int trnId, int cena, bool brutto, string katalog, string nazwa)
         {
-            throw new NotImplementedException("Eksport PCM: issue 5");
+            string naglowek = null;
+            using (SqlDataReader r = polecenie("select TrN_NumerPelny, TrN_DataDok, ISNULL(Knt_Kod, '') as Knt_Kod from CDN.TraNag left join CDN.Kontrahenci on Knt_KntId = TrN_PodId where TrN_TrNID = @TrNId",
+                "@TrNId", trnId).ExecuteReader())
+            {
+                if (!r.Read())
+                {
+                    Program.po.addStep("Eksport PCM: brak dokumentu " + trnId);
+                    return;
+                }
+                naglowek = r.GetString(0) + ";" + r.GetDateTime(1).ToString("yyyy-MM-dd") + ";" + r.GetString(2);
+            }
+            List<string> linie = new List<string> { naglowek };
+            using (SqlDataReader r = polecenie("select ISNULL(NULLIF(Twr_EAN, ''), Twr_Kod) as Kod, Twr_Nazwa, TrE_Ilosc, " + cenaTowaru + " as Cena, ISNULL(TrE_Stawka, 0) as Stawka " +
+                "from CDN.TraElem join CDN.Towary on Twr_TwrId = TrE_TwrId where TrE_TrNId = @TrNId order by TrE_Lp", "@TrNId", trnId, "@Cena", cena).ExecuteReader())
+            {
+                while (r.Read())
+                {
+                    decimal stawka = Convert.ToDecimal(r["Stawka"]);
+                    decimal c = Convert.ToDecimal(r["Cena"]);
+                    if (brutto)
+                    {
+                        c = c * (100 + stawka) / 100;
+                    }
+                    linie.Add(r["Kod"] + ";" + ((string)r["Twr_Nazwa"]).Replace(";", ",") + ";" + liczba(Convert.ToDecimal(r["TrE_Ilosc"])) + ";" + liczba(Math.Round(c, 2)) + ";" + liczba(stawka));
+                }
+            }
+            if (nazwa == "")
+            {
+                nazwa = naglowek.Split(';')[0];
+                foreach (char z in Path.GetInvalidFileNameChars().Concat("\\/:*?\"<>|"))
+                {
+                    nazwa = nazwa.Replace(z, '_');
+                }
+                nazwa = nazwa + ".txt";
+            }
+            Directory.CreateDirectory(katalog);
+            File.WriteAllLines(Path.Combine(katalog, nazwa), linie);
+            Program.po.addStep("Eksport PCM: " + Path.Combine(katalog, nazwa));
         }
 
+        static IPodmiot kontrahent(AdoSession sesja, object kod)
+        {
+            CDNBase.ICollection kol = (CDNBase.ICollection)sesja.CreateObject("CDN.Kontrahenci", null);
+            return (IPodmiot)kol["Knt_Kod = '" + ((string)kod).Replace("'", "''") + "'"];
+        }
+
+        /// <summary>
+        /// Każdy wiersz źródła zapisany w osobnej sesji Optimy i odnotowany w dzienniku importów (ID z Optimy albo błąd).
+        /// </summary>
+        static void importujZLogiem(SqlCommand zrodlo, dsKsiegowosc.RodzajImportu rodzaj, Func<AdoSession, DataRow, int> zapisz)
+        {
+            DataTable wiersze = new DataTable();
+            new SqlDataAdapter(zrodlo).Fill(wiersze);
+            dsKsiegowosc log = new dsKsiegowosc();
+            int sesId = dsKsiegowosc.nowaSesja();
+            Program.po.addMainStep("Import " + rodzaj + ": " + wiersze.Rows.Count);
+            foreach (DataRow w in wiersze.Rows)
+            {
+                int id = 0;
+                try
+                {
+                    id = zapisz(Program.Login.CreateSession(), w);
+                }
+                catch (Exception e)
+                {
+                    Program.po.addStep("Błąd importu " + rodzaj + " " + w[0] + ": " + e.Message);
+                }
+                log.dodajImportDoLoga(rodzaj, Convert.ToInt32(w[0]), id, sesId, id != 0 ? dsKsiegowosc.StanImportu.zaimportowany : dsKsiegowosc.StanImportu.blad);
+            }
+        }
+
+        /// <summary>
+        /// Zlecenia serwisowe ze źródła (tylko wskazane, gdy podano id albo numer), z pominięciem już zaimportowanych.
+        /// </summary>
         public static void ZlecenieSerwisowe(int id, string numer)
         {
-            throw new NotImplementedException("Zlecenia serwisowe: issue 5");
+            importujZLogiem(polecenie("select * from dbo.SrsZleceniaImpView where (@Id = 0 or SrZ_Id = @Id) and (@Numer = '' or SrZ_Numer = @Numer) order by SrZ_Id", "@Id", id, "@Numer", numer ?? ""),
+                dsKsiegowosc.RodzajImportu.ZleceniaSerwisowe, (sesja, w) =>
+                {
+                    IZlecenieSerwisowe z = (IZlecenieSerwisowe)((ZleceniaSerwisowe)sesja.CreateObject("CDN.ZleceniaSerwisowe", null)).AddNew();
+                    z.Podmiot = kontrahent(sesja, w["SrZ_KntKod"]);
+                    z.Opis = (string)w["SrZ_Opis"];
+                    z.DataDok = (DateTime)w["SrZ_Data"];
+                    z.NumerObcy = (string)w["SrZ_Numer"];
+                    sesja.Save();
+                    return z.ID;
+                });
         }
 
+        /// <summary>
+        /// Urządzenia serwisowe kontrahentów: istniejące (kontrahent + kod towaru) dostają nową nazwę i datę gwarancji, brakujące są zakładane.
+        /// </summary>
         public static void UprawnieniaSerwisowe()
         {
-            throw new NotImplementedException("Uprawnienia serwisowe: issue 5");
+            importujZLogiem(polecenie("select * from dbo.SrsUprawnieniaView order by SrU_Id"), dsKsiegowosc.RodzajImportu.UprawnieniaSerwisowe, (sesja, w) =>
+            {
+                IPodmiot knt = kontrahent(sesja, w["SrU_KntKod"]);
+                UrzadzeniaSerwisowe kol = (UrzadzeniaSerwisowe)sesja.CreateObject("CDN.UrzadzeniaSerwisowe", null);
+                IUrzadzenieSerwisowe u;
+                try
+                {
+                    u = (IUrzadzenieSerwisowe)kol["SrU_PodId = " + knt.PodmiotID + " and SrU_TwrKod = '" + ((string)w["SrU_TwrKod"]).Replace("'", "''") + "'"];
+                }
+                catch (Exception)
+                {
+                    u = (IUrzadzenieSerwisowe)kol.AddNew();
+                    u.Podmiot = knt;
+                    u.TowarKod = (string)w["SrU_TwrKod"];
+                }
+                u.Nazwa = (string)w["SrU_Nazwa"];
+                u.DataGwarancji = (DateTime)w["SrU_DataGwarancji"];
+                sesja.Save();
+                return u.ID;
+            });
         }
     }
 }

@@ -177,5 +177,33 @@ namespace optimaEdi.Properties {
             get { return ((string)(this["Firma"])); }
             set { this["Firma"] = value; }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("stubs/kolektor-wyslij.sh")]
+        public string uploadPath {
+            get { return ((string)(this["uploadPath"])); }
+            set { this["uploadPath"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("kolektor-wyslij.txt")]
+        public string uploadFile {
+            get { return ((string)(this["uploadFile"])); }
+            set { this["uploadFile"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("stubs/waga.sh")]
+        public string WagaPath {
+            get { return ((string)(this["WagaPath"])); }
+            set { this["WagaPath"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("waga.txt")]
+        public string WagaFile {
+            get { return ((string)(this["WagaFile"])); }
+            set { this["WagaFile"] = value; }
+        }
     }
 }

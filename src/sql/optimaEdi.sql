@@ -112,3 +112,28 @@ CREATE VIEW dbo.VatNagImpView AS
 SELECT * FROM dbo.VatNagZrodlo
 WHERE NOT EXISTS (SELECT 1 FROM dbo.ImportLog WHERE Log_Rodzaj = 2 AND Log_IdZrodla = VaN_VaNId)
 GO
+-- Zlecenia serwisowe źródła; widok pomija już zapisane w dzienniku importów.
+CREATE TABLE dbo.SrsZleceniaZrodlo (
+    SrZ_Id INT PRIMARY KEY,
+    SrZ_Numer NVARCHAR(60) NOT NULL DEFAULT '',
+    SrZ_KntKod NVARCHAR(30) NOT NULL,
+    SrZ_Opis NVARCHAR(1000) NOT NULL DEFAULT '',
+    SrZ_Data DATETIME NOT NULL
+)
+GO
+CREATE VIEW dbo.SrsZleceniaImpView AS
+SELECT * FROM dbo.SrsZleceniaZrodlo
+WHERE NOT EXISTS (SELECT 1 FROM dbo.ImportLog WHERE Log_Rodzaj = 3 AND Log_Stan = 1 AND Log_IdZrodla = SrZ_Id)
+GO
+-- Uprawnienia serwisowe źródła: urządzenie (towar) kontrahenta z datą końca gwarancji.
+CREATE TABLE dbo.SrsUprawnieniaZrodlo (
+    SrU_Id INT PRIMARY KEY,
+    SrU_KntKod NVARCHAR(30) NOT NULL,
+    SrU_TwrKod NVARCHAR(50) NOT NULL,
+    SrU_Nazwa NVARCHAR(255) NOT NULL DEFAULT '',
+    SrU_DataGwarancji DATETIME NOT NULL
+)
+GO
+CREATE VIEW dbo.SrsUprawnieniaView AS
+SELECT * FROM dbo.SrsUprawnieniaZrodlo
+GO

@@ -92,6 +92,8 @@ namespace CDNBase
                 case "CDN.FormyPlatnosci": return new OP_KASBOLib.FormyPlatnosci(this);
                 case "CDN.Dekrety": return new CDNKH.Dekrety(this);
                 case "CDN.RejestryVAT": return new CDNKH.RejestryVat(this);
+                case "CDN.ZleceniaSerwisowe": return new CDNSrs.ZleceniaSerwisowe(this);
+                case "CDN.UrzadzeniaSerwisowe": return new CDNSrs.UrzadzeniaSerwisowe(this);
             }
             throw new COMException("Optima: nieznany obiekt " + progId);
         }
