@@ -194,41 +194,61 @@ namespace optimaEdi
         public void importujRejestryVat()
         {
             dsDokumentOpt.PolaczSql(Program.Login);
-            int sesId = nowaSesja();
-            DataTable nag = new DataTable();
             DataTable elem = new DataTable();
-            new SqlDataAdapter("select * from dbo.VatNagImpView order by VaN_VaNId", dsDokument.conn).Fill(nag);
             new SqlDataAdapter("select * from dbo.VatElemZrodlo where VaE_VaNId in (select VaN_VaNId from dbo.VatNagImpView)", dsDokument.conn).Fill(elem);
-            Program.po.addMainStep("Import rejestrów VAT: " + nag.Rows.Count);
-            foreach (DataRow n in nag.Rows)
+            importujZLogiem(new SqlCommand("select * from dbo.VatNagImpView order by VaN_VaNId", dsDokument.conn), RodzajImportu.RejestryVat, "VaN_Dokument", (sesja, n) =>
+            {
+                IRejestrVat r = (IRejestrVat)((RejestryVat)sesja.CreateObject("CDN.RejestryVAT", null)).AddNew();
+                r.Rejestr = mapujSymbol(RodzajImportu.RejestryVat, (string)n["VaN_Rejestr"]);
+                r.Typ = Convert.ToInt32(n["VaN_Typ"]);
+                r.Dokument = (string)n["VaN_Dokument"];
+                r.DataZap = (DateTime)n["VaN_DataZap"];
+                r.Podmiot = kontrahent(sesja, n["VaN_KntKod"]);
+                foreach (DataRow e in elem.Select("VaE_VaNId = " + n["VaN_VaNId"]))
+                {
+                    IElementVat ev = (IElementVat)r.Elementy.AddNew();
+                    ev.Stawka = Convert.ToDecimal(e["VaE_Stawka"]);
+                    ev.Netto = Convert.ToDecimal(e["VaE_Netto"]);
+                    ev.VAT = Convert.ToDecimal(e["VaE_VAT"]);
+                }
+                sesja.Save();
+                return r.ID;
+            });
+        }
+
+        internal static IPodmiot kontrahent(AdoSession sesja, object kod)
+        {
+            CDNBase.ICollection kol = (CDNBase.ICollection)sesja.CreateObject("CDN.Kontrahenci", null);
+            return (IPodmiot)kol["Knt_Kod = '" + ((string)kod).Replace("'", "''") + "'"];
+        }
+
+        /// <summary>
+        /// Każdy wiersz źródła zapisany w osobnej sesji Optimy i odnotowany w dzienniku importów (ID z Optimy albo błąd);
+        /// przy błędzie wartość kolumny numeru (gdy podana) trafia do bledyNumery.
+        /// </summary>
+        internal static void importujZLogiem(SqlCommand zrodlo, RodzajImportu rodzaj, string numer, Func<AdoSession, DataRow, int> zapisz)
+        {
+            DataTable wiersze = new DataTable();
+            new SqlDataAdapter(zrodlo).Fill(wiersze);
+            dsKsiegowosc log = new dsKsiegowosc();
+            int sesId = nowaSesja();
+            Program.po.addMainStep("Import " + rodzaj + ": " + wiersze.Rows.Count);
+            foreach (DataRow w in wiersze.Rows)
             {
                 int id = 0;
                 try
                 {
-                    AdoSession sesja = Program.Login.CreateSession();
-                    IRejestrVat r = (IRejestrVat)((RejestryVat)sesja.CreateObject("CDN.RejestryVAT", null)).AddNew();
-                    r.Rejestr = mapujSymbol(RodzajImportu.RejestryVat, (string)n["VaN_Rejestr"]);
-                    r.Typ = Convert.ToInt32(n["VaN_Typ"]);
-                    r.Dokument = (string)n["VaN_Dokument"];
-                    r.DataZap = (DateTime)n["VaN_DataZap"];
-                    CDNBase.ICollection knt = (CDNBase.ICollection)sesja.CreateObject("CDN.Kontrahenci", null);
-                    r.Podmiot = (IPodmiot)knt["Knt_Kod = '" + ((string)n["VaN_KntKod"]).Replace("'", "''") + "'"];
-                    foreach (DataRow e in elem.Select("VaE_VaNId = " + n["VaN_VaNId"]))
-                    {
-                        IElementVat ev = (IElementVat)r.Elementy.AddNew();
-                        ev.Stawka = Convert.ToDecimal(e["VaE_Stawka"]);
-                        ev.Netto = Convert.ToDecimal(e["VaE_Netto"]);
-                        ev.VAT = Convert.ToDecimal(e["VaE_VAT"]);
-                    }
-                    sesja.Save();
-                    id = r.ID;
+                    id = zapisz(Program.Login.CreateSession(), w);
                 }
                 catch (Exception e)
                 {
-                    Program.po.addStep("Błąd rejestru VAT " + n["VaN_Dokument"] + ": " + e.Message);
-                    bledyNumery.Add((string)n["VaN_Dokument"]);
+                    Program.po.addStep("Błąd importu " + rodzaj + " " + w[0] + ": " + e.Message);
+                    if (numer != null)
+                    {
+                        bledyNumery.Add((string)w[numer]);
+                    }
                 }
-                dodajImportDoLoga(RodzajImportu.RejestryVat, Convert.ToInt32(n["VaN_VaNId"]), id, sesId, id != 0 ? StanImportu.zaimportowany : StanImportu.blad);
+                log.dodajImportDoLoga(rodzaj, Convert.ToInt32(w[0]), id, sesId, id != 0 ? StanImportu.zaimportowany : StanImportu.blad);
             }
         }
 

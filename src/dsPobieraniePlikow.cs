@@ -305,47 +305,16 @@ namespace optimaEdi
             Program.po.addStep("Eksport PCM: " + Path.Combine(katalog, nazwa));
         }
 
-        static IPodmiot kontrahent(AdoSession sesja, object kod)
-        {
-            CDNBase.ICollection kol = (CDNBase.ICollection)sesja.CreateObject("CDN.Kontrahenci", null);
-            return (IPodmiot)kol["Knt_Kod = '" + ((string)kod).Replace("'", "''") + "'"];
-        }
-
-        /// <summary>
-        /// Każdy wiersz źródła zapisany w osobnej sesji Optimy i odnotowany w dzienniku importów (ID z Optimy albo błąd).
-        /// </summary>
-        static void importujZLogiem(SqlCommand zrodlo, dsKsiegowosc.RodzajImportu rodzaj, Func<AdoSession, DataRow, int> zapisz)
-        {
-            DataTable wiersze = new DataTable();
-            new SqlDataAdapter(zrodlo).Fill(wiersze);
-            dsKsiegowosc log = new dsKsiegowosc();
-            int sesId = dsKsiegowosc.nowaSesja();
-            Program.po.addMainStep("Import " + rodzaj + ": " + wiersze.Rows.Count);
-            foreach (DataRow w in wiersze.Rows)
-            {
-                int id = 0;
-                try
-                {
-                    id = zapisz(Program.Login.CreateSession(), w);
-                }
-                catch (Exception e)
-                {
-                    Program.po.addStep("Błąd importu " + rodzaj + " " + w[0] + ": " + e.Message);
-                }
-                log.dodajImportDoLoga(rodzaj, Convert.ToInt32(w[0]), id, sesId, id != 0 ? dsKsiegowosc.StanImportu.zaimportowany : dsKsiegowosc.StanImportu.blad);
-            }
-        }
-
         /// <summary>
         /// Zlecenia serwisowe ze źródła (tylko wskazane, gdy podano id albo numer), z pominięciem już zaimportowanych.
         /// </summary>
         public static void ZlecenieSerwisowe(int id, string numer)
         {
-            importujZLogiem(polecenie("select * from dbo.SrsZleceniaImpView where (@Id = 0 or SrZ_Id = @Id) and (@Numer = '' or SrZ_Numer = @Numer) order by SrZ_Id", "@Id", id, "@Numer", numer ?? ""),
-                dsKsiegowosc.RodzajImportu.ZleceniaSerwisowe, (sesja, w) =>
+            dsKsiegowosc.importujZLogiem(polecenie("select * from dbo.SrsZleceniaImpView where (@Id = 0 or SrZ_Id = @Id) and (@Numer = '' or SrZ_Numer = @Numer) order by SrZ_Id", "@Id", id, "@Numer", numer ?? ""),
+                dsKsiegowosc.RodzajImportu.ZleceniaSerwisowe, null, (sesja, w) =>
                 {
                     IZlecenieSerwisowe z = (IZlecenieSerwisowe)((ZleceniaSerwisowe)sesja.CreateObject("CDN.ZleceniaSerwisowe", null)).AddNew();
-                    z.Podmiot = kontrahent(sesja, w["SrZ_KntKod"]);
+                    z.Podmiot = dsKsiegowosc.kontrahent(sesja, w["SrZ_KntKod"]);
                     z.Opis = (string)w["SrZ_Opis"];
                     z.DataDok = (DateTime)w["SrZ_Data"];
                     z.NumerObcy = (string)w["SrZ_Numer"];
@@ -359,9 +328,9 @@ namespace optimaEdi
         /// </summary>
         public static void UprawnieniaSerwisowe()
         {
-            importujZLogiem(polecenie("select * from dbo.SrsUprawnieniaView order by SrU_Id"), dsKsiegowosc.RodzajImportu.UprawnieniaSerwisowe, (sesja, w) =>
+            dsKsiegowosc.importujZLogiem(polecenie("select * from dbo.SrsUprawnieniaView order by SrU_Id"), dsKsiegowosc.RodzajImportu.UprawnieniaSerwisowe, null, (sesja, w) =>
             {
-                IPodmiot knt = kontrahent(sesja, w["SrU_KntKod"]);
+                IPodmiot knt = dsKsiegowosc.kontrahent(sesja, w["SrU_KntKod"]);
                 UrzadzeniaSerwisowe kol = (UrzadzeniaSerwisowe)sesja.CreateObject("CDN.UrzadzeniaSerwisowe", null);
                 IUrzadzenieSerwisowe u;
                 try
