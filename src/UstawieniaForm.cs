@@ -16,6 +16,11 @@ namespace optimaEdi
 
         private void bZapisz_Click(object sender, EventArgs e)
         {
+            // mono zapisuje nieprzypisane ustawienie jako puste, więc każde dostaje swoją wartość
+            foreach (System.Configuration.SettingsProperty p in Properties.Settings.Default.Properties)
+            {
+                Properties.Settings.Default[p.Name] = Properties.Settings.Default[p.Name];
+            }
             Properties.Settings.Default.Save();
             Close();
         }

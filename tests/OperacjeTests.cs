@@ -168,8 +168,9 @@ namespace optimaEdi.Tests
             {
                 Klik(Okno(), "bUstawienia");
             }
-            Properties.Settings.Default.Reload();
-            Assert.Equal("zrzut-test", Properties.Settings.Default.ZrzutKatalog);
+            Properties.Settings nastepnyStart = new Properties.Settings();
+            Assert.Equal("zrzut-test", nastepnyStart.ZrzutKatalog);
+            Assert.Equal("ADMIN", nastepnyStart.Operator);
             Properties.Settings.Default.Reset();
         }
     }
