@@ -34,6 +34,7 @@ namespace optimaEdi
         private void bZapisz_Click(object sender, EventArgs e)
         {
             dgvMapowanie.EndEdit();
+            BindingContext[dsKsiegowosc1, "SymbolMap"].EndCurrentEdit();
             da.Update(dsKsiegowosc1.SymbolMap);
             Close();
         }

@@ -153,13 +153,17 @@ namespace optimaEdi.Tests
             using (Stanowisko.Kliknij<SymbolMapForm>("bZapisz", f =>
             {
                 dsKsiegowosc ds = (dsKsiegowosc)((DataGridView)f.Controls.Find("dgvMapowanie", true)[0]).DataSource;
-                ds.SymbolMap.AddSymbolMapRow(0, 1, "XXX", "PK");
+                f.BindingContext[ds, "SymbolMap"].AddNew();
+                System.Data.DataRowView nowy = (System.Data.DataRowView)f.BindingContext[ds, "SymbolMap"].Current;
+                nowy["Sym_Zrodlo"] = "XXX";
+                nowy["Sym_Optima"] = "PK";
                 ds.SymbolMap[0].Sym_Optima = "ZAKUPY";
             }))
             {
                 OperacjeTests.Klik(OperacjeTests.Okno(), "bMapowanie");
             }
             Assert.Equal("PK", Sql(firma, "select Sym_Optima from dbo.SymbolMap where Sym_Zrodlo = 'XXX'"));
+            Assert.Equal(1, Convert.ToInt32(Sql(firma, "select Sym_Rodzaj from dbo.SymbolMap where Sym_Zrodlo = 'XXX'")));
             Assert.Equal("ZAKUPY", Sql(firma, "select Sym_Optima from dbo.SymbolMap where Sym_Zrodlo = 'Z'"));
         }
     }
