@@ -34,7 +34,7 @@ namespace optimaEdi
             {
                 return;
             }
-            dsSchematyImportu.ImportSchematRow schemat = dsSchematy.ImportSchemat[dgvSchematy.CurrentRow.Index];
+            dsSchematyImportu.ImportSchematRow schemat = (dsSchematyImportu.ImportSchematRow)((System.Data.DataRowView)dgvSchematy.CurrentRow.DataBoundItem).Row;
             Program.po.addMainStep("Uruchamiam schemat " + schemat.Isc_Name);
             new dsDokumentOpt().importSchemat(schemat, cbPokazForm.Checked, cbEkranPosredni.Checked);
             Close();

@@ -179,6 +179,7 @@ namespace optimaEdi
             if (schemat.Isc_Agregate != 0)
             {
                 ZmienCeneProcent = schemat.Isc_ImpChangePriceProc;
+                CenaId = schemat.Isc_ImpPrice;
                 Program.po.addStep("Schemat agregowany po magazynach" + schemat.Isc_Name);
                 foreach (string magN in getMagazyny())
                 {

@@ -83,8 +83,14 @@ namespace optimaEdi.Tests
         {
             string firma = Stanowisko.NowaFirma();
             string z = Dane.Zrodlo();
-            Dane.Schemat(firma, 1, 0, z, agreguj: 1);
-            using (Stanowisko.Kliknij<UruchomSchemat>("bUruchom"))
+            Dane.Schemat(firma, 1, 0, z, agreguj: 1, elem: Dane.Elem.Replace("where", "where @CenaId = 1 and"));
+            Dane.Schemat(firma, 1, 0, z);
+            using (Stanowisko.Kliknij<UruchomSchemat>("bUruchom", us =>
+            {
+                DataGridView g = (DataGridView)us.Controls.Find("dgvSchematy", true)[0];
+                g.Sort(g.Columns["Isc_Id"], System.ComponentModel.ListSortDirection.Descending);
+                g.CurrentCell = g.Rows[1].Cells["Isc_Id"];
+            }))
             {
                 Klik(Okno(), "bUruchomSchemat");
             }
