@@ -26,8 +26,8 @@ namespace optimaEdi
         /// </summary>
         public void dodaj(string towar, DateTime dzien, decimal ilosc)
         {
-            if (Towary.Count == 0 || dzien < pierwszyDzien) pierwszyDzien = dzien.Date;
-            if (Towary.Count == 0 || dzien > ostatniDzien) ostatniDzien = dzien.Date;
+            if (dzien < pierwszyDzien) pierwszyDzien = dzien.Date;
+            if (dzien > ostatniDzien) ostatniDzien = dzien.Date;
             Hashtable dni = (Hashtable)Towary[towar];
             if (dni == null)
             {

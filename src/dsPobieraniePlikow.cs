@@ -174,6 +174,19 @@ namespace optimaEdi
             WysylkiDGV dgv = new WysylkiDGV();
             dgv.Dock = DockStyle.Fill;
             dgv.Plan = plan;
+            // Klik w nagłówek dnia zaznacza jego kolumnę, w nagłówek towaru jego wiersz; bez sortowania.
+            dgv.ColumnAdded += (s, e) => e.Column.SortMode = DataGridViewColumnSortMode.NotSortable;
+            dgv.ColumnHeaderMouseClick += (s, e) =>
+            {
+                if (dgv.Rows.Count == 0) return;
+                dgv.CurrentCell = dgv[e.ColumnIndex, dgv.CurrentCell != null ? dgv.CurrentCell.RowIndex : 0];
+                dgv.ZnaczKolumne();
+            };
+            dgv.RowHeaderMouseClick += (s, e) =>
+            {
+                dgv.CurrentCell = dgv[dgv.CurrentCell != null ? dgv.CurrentCell.ColumnIndex : 0, e.RowIndex];
+                dgv.ZaznaczWiersz();
+            };
             Form okno = new Form();
             okno.Text = "Planowanie";
             okno.Size = new System.Drawing.Size(900, 500);

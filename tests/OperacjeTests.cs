@@ -158,12 +158,20 @@ namespace optimaEdi.Tests
         {
             string firma = Stanowisko.NowaFirma();
             Stanowisko.Sql(firma, "INSERT INTO CDN.Towary (Twr_Kod, Twr_Nazwa) VALUES ('A', 'Jabłka')");
-            Stanowisko.Sql(firma, "INSERT INTO CDN.TraNag (TrN_TrNID, TrN_TypDokumentu, TrN_DataDok) VALUES (1, 308, @p0), (2, 308, @p0), (3, 302, @p0)", DateTime.Today);
+            Stanowisko.Sql(firma, "INSERT INTO CDN.TraNag (TrN_TrNID, TrN_TypDokumentu, TrN_DataDok) VALUES (1, 308, @p0), (2, 308, @p1), (3, 302, @p0)", DateTime.Today.AddDays(1), DateTime.Today.AddDays(2));
             Stanowisko.Sql(firma, "INSERT INTO CDN.TraElem (TrE_TrNId, TrE_Lp, TrE_TwrId, TrE_Ilosc) VALUES (1, 1, 1, 4), (2, 1, 1, 6), (3, 1, 1, 100)");
             Klik(Okno(), "bPlanowanie");
             WysylkiDGV dgv = Application.OpenForms.Cast<Form>().Last(o => o.Text == "Planowanie").Controls.OfType<WysylkiDGV>().Single();
             Assert.Equal(1, dgv.Rows.Count);
-            Assert.Equal(10m, dgv.getCell(DateTime.Today.ToShortDateString(), "Jabłka").Value);
+            string jutro = DateTime.Today.AddDays(1).ToShortDateString();
+            Assert.Equal(4m, dgv.getCell(jutro, "Jabłka").Value);
+            Assert.True(dgv.Sumowanie);
+            Action<string, int, int> naglowek = (metoda, kolumna, wiersz) => typeof(DataGridView).GetMethod(metoda, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(dgv, new object[] { new DataGridViewCellMouseEventArgs(kolumna, wiersz, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+            naglowek("OnColumnHeaderMouseClick", dgv.Columns[jutro].Index, -1);
+            Assert.EndsWith("|\n4", dgv.Columns[jutro].HeaderText);
+            naglowek("OnRowHeaderMouseClick", -1, 0);
+            Assert.EndsWith("|\n10", (string)dgv.Rows[0].HeaderCell.Value);
         }
 
         [Fact]
