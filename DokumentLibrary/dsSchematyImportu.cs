@@ -19,7 +19,7 @@ namespace DokumentLibrary
         }
 
         /// <summary>
-        /// Schematy z dbo.ImportSchemat o podanym Isc_Default; null gdy nie udało się ich odczytać.
+        /// Schematy z dbo.ImportSchemat o podanym Isc_Default; null gdy nie udało się ich odczytać lub nie ma żadnego.
         /// </summary>
         public static ImportSchematRow[] getSchematy(SchematDomyslny domyslny, SqlConnection conn)
         {
@@ -34,7 +34,7 @@ namespace DokumentLibrary
             {
                 return null;
             }
-            return (ImportSchematRow[])ds.ImportSchemat.Select();
+            return ds.ImportSchemat.Count > 0 ? (ImportSchematRow[])ds.ImportSchemat.Select() : null;
         }
     }
 }

@@ -45,7 +45,7 @@ namespace optimaEdi.Tests
         {
             string firma = Faktury();
             string z = Dane.Zrodlo();
-            Dane.Schemat(firma, 1, 3, z, rodzaj: 308000, typDok: 308);
+            Properties.Settings.Default.ZamowieniaKorektySchemat = Dane.Schemat(firma, 1, 0, z, rodzaj: 308000, typDok: 308);
             OperacjeTests.Klik(OperacjeTests.Okno(), "bImportZamKorekta");
             Assert.Equal(2L, Convert.ToInt64(Stanowisko.Sql(firma, "select count(*) from CDN.TraNag where TrN_TypDokumentu = 308")));
             Assert.Equal(8.0, Stanowisko.Sql(firma, "select sum(Kzm_Ilosc) from CDN.KorektyZamowien join CDN.TraElem on TrE_TrEID = Kzm_TrEId where TrE_TwrId = 1"));
