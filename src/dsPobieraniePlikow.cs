@@ -47,7 +47,7 @@ namespace optimaEdi
         public static dsSchematyImportu.ImportSchematRow getSchemat(dsSchematyImportu.SchematDomyslny domyslny)
         {
             dsSchematyImportu.ImportSchematRow[] schematy = dsSchematyImportu.getSchematy(domyslny, polacz());
-            return (schematy != null && schematy.Length > 0) ? schematy[0] : null;
+            return schematy != null ? schematy[0] : null;
         }
 
         /// <summary>
