@@ -15,8 +15,8 @@ namespace  optimaEdi
         }
         /// <summary>
         /// Every import and export handler follows the same pattern: log in, run one operation, log
-        /// out in finally. Logout therefore happens even when the operation throws. Handlers with
-        /// an empty catch swallow the exception without logging it.
+        /// out in finally. Logout therefore happens even when the operation throws; the exception is
+        /// logged to the progress window.
         /// </summary>
         private void bPlanowanie_Click(object sender, EventArgs e)
         {
@@ -27,10 +27,9 @@ namespace  optimaEdi
                 dsPobieraniePlikow.Planuj();
 
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-                
-                
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -47,10 +46,9 @@ namespace  optimaEdi
                 Program.LogowanieAutomatyczne();
                 dsPobieraniePlikow.DokumentZKolektora();
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-                
-                
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -67,10 +65,9 @@ namespace  optimaEdi
                 Program.LogowanieAutomatyczne();
                 dsPobieraniePlikow.EksportTowarow(0,0,0,0);
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-                
-                
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -89,8 +86,9 @@ namespace  optimaEdi
                 // int.MaxValue, so values above that overflow in the cast.
                 dsPobieraniePlikow.EksportDokPCM((int)nudTrnId.Value, Properties.Settings.Default.ImpIdCeny, true, Properties.Settings.Default.ZrzutKatalog,"");
             }
-            catch (Exception)
+            catch (Exception blad)
             {
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -108,10 +106,9 @@ namespace  optimaEdi
                 dsSchematyImportu.ImportSchematRow sc = dsDokumentOpt.getSchematDomyslny();
                 dsDokumentOpt.importujZodleglejBazy(sc, true, true);
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-                
-                
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -128,10 +125,9 @@ namespace  optimaEdi
                 Program.LogowanieAutomatyczne();
                 dsPobieraniePlikow.ZlecenieSerwisowe(0, "");
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-                
-                
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -148,10 +144,9 @@ namespace  optimaEdi
                 Program.LogowanieAutomatyczne();
                 dsPobieraniePlikow.UprawnieniaSerwisowe();
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-                
-                
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -240,8 +235,8 @@ namespace  optimaEdi
         }
         /// <summary>
         /// Imports postings in batches of 10, with a fresh login and logout per batch, until
-        /// dbo.DekNagImpView is empty. The loop's only exit is a zero count. If the connection is
-        /// null or closed, or the count query throws, the loop goes round again.
+        /// dbo.DekNagImpView is empty. The loop also ends when the count cannot be read: the
+        /// connection is null or closed, or the count query throws.
         /// </summary>
         public static void ImportDekPorcjami()
         {
@@ -276,19 +271,20 @@ namespace  optimaEdi
             // that connection still being open after logout.
             if(dsDokument.conn !=null  && dsDokument.conn.State ==ConnectionState.Open)
             {
-            SqlCommand cm = new SqlCommand("select  count(*) from dbo.DekNagImpView ",dsDokument.conn);
+            using (SqlCommand cm = new SqlCommand("select  count(*) from dbo.DekNagImpView ",dsDokument.conn))
             try
             {
             object wynik = cm.ExecuteScalar();
             // ExecuteScalar returns an object, so the count goes through ToString and int.Parse. A
-            // null or non-numeric result throws and is swallowed below.
+            // null or non-numeric result throws and ends the loop below.
             int stan =int.Parse(wynik.ToString());
             if(stan==0)break;
             }
             catch (Exception)
-            {}
+            {break;}
             
             }
+            else break;
             // Forces a full collection and waits for finalizers between batches, so each batch's
             // objects are released before the next login.
             GC.Collect();
@@ -367,10 +363,9 @@ namespace  optimaEdi
                 Program.LogowanieAutomatyczne();
                 dsPobieraniePlikow.ImportEdi();
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-
-
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -387,10 +382,9 @@ namespace  optimaEdi
                 Program.LogowanieAutomatyczne();
                 dsPobieraniePlikow.SzybkiImportPlanow();
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-
-
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -407,10 +401,9 @@ namespace  optimaEdi
                 Program.LogowanieAutomatyczne();
                 dsPobieraniePlikow.EksportNaWage();
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-
-
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -433,10 +426,9 @@ namespace  optimaEdi
                 // through as given.
                 dsPobieraniePlikow.realizujZamowienieNaKorekte((int)this.nudTrnId.Value , false );
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-
-
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -454,10 +446,9 @@ namespace  optimaEdi
                 Program.LogowanieAutomatyczne();
                 dsPobieraniePlikow.pobierzIrealizujZamowienieKorekta();
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-
-
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -482,10 +473,9 @@ namespace  optimaEdi
             {
                 UruchomSchemat.UruchomSchematZFormularza();                
             }
-            catch (Exception)
+            catch (Exception blad)
             {
-
-
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {

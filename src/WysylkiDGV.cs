@@ -138,8 +138,7 @@ namespace optimaEdi
                     DataGridViewRow row = Rows[Rows.Add()];
                     row.Height = 35;
                     // Commas become dots in the header only; indeksyWierszy keeps the original
-                    // name. Headers therefore may not match plan keys, and getCellFiltr builds its
-                    // filter from the header text.
+                    // name, which getCellFiltr takes for its filter.
                     row.HeaderCell.Value = TwrNazwa.Replace(",", ".");
                     indeksyWierszy.Add(TwrNazwa, row.Index);
                 }
@@ -172,10 +171,15 @@ namespace optimaEdi
                 if (CurrentCell != null) CurrentCell.Selected = false;
                 if (Rows.Count > 0)
                 {
-                    // A rebuilt plan may have fewer rows than before; fall back to the first row.
+                    // A rebuilt plan may have fewer rows or other days than before; fall back to
+                    // the first row or column.
                     if (indexSh >= Rows.Count)
                     {
                         indexSh = 0;
+                    }
+                    if (!Columns.Contains(indexCol))
+                    {
+                        indexCol = Columns[0].Name;
                     }
                     Rows[indexSh].Cells[indexCol].Selected = true;
                 }
@@ -215,8 +219,7 @@ namespace optimaEdi
         /// </summary>
         public string getCellFiltr(DataGridViewCell cell)
         {
-            string TwrNazwa = (string)Rows[cell.RowIndex].HeaderCell.Value;
-            TwrNazwa = TwrNazwa.Split('|')[0];
+            string TwrNazwa = indeksyWierszy.Keys.Cast<string>().First(k => (int)indeksyWierszy[k] == cell.RowIndex);
             string dt = Columns[cell.ColumnIndex].Name;
             return "( TwrNazwa = '"+TwrNazwa.Replace("'", "''")+"' AND Data = '"+dt.Replace("'", "''")+"')";
         }

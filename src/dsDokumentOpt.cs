@@ -312,6 +312,7 @@ namespace optimaEdi
             }
 
 
+            if (schematy != null)
             foreach (DokumentLibrary.dsSchematyImportu.ImportSchematRow schemat in schematy)
             {
                 Program.po.addStep("Pobierz z odległej bazy " + schemat.Isc_Name);   
@@ -1057,13 +1058,16 @@ namespace optimaEdi
                 if (SellerStreetAndNumber.Length > 0)
                 {
                     // Splits "Street 12/3" into street "Street", house "12" and flat "/3"; the
-                    // flat part keeps the slash because Substring starts at the slash itself.
+                    // flat part keeps the slash because Substring starts at the slash itself. The
+                    // house number is the last word with a digit before the slash, so "3 Maja 12"
+                    // keeps the street "3 Maja".
                     int NumerLokaluIndex = SellerStreetAndNumber.IndexOf('/');
                     if (NumerLokaluIndex == -1)
                     {
                         NumerLokaluIndex = SellerStreetAndNumber.Length;
                     }
-                    int IndexOfNumberInStreet = SellerStreetAndNumber.IndexOfAny(new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' }, 0);
+                    int OstatniaCyfra = SellerStreetAndNumber.LastIndexOfAny(new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' }, Math.Max(NumerLokaluIndex - 1, 0));
+                    int IndexOfNumberInStreet = SellerStreetAndNumber.IndexOfAny(new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' }, SellerStreetAndNumber.LastIndexOf(' ', Math.Max(OstatniaCyfra, 0)) + 1);
                     if (IndexOfNumberInStreet == -1)
                     {
                         IndexOfNumberInStreet = SellerStreetAndNumber.Length;
@@ -1217,7 +1221,9 @@ namespace optimaEdi
                     {
                         Towar.TwGGIDNumer = grupa.GIDNumer;
                         CDNTwrb1.ITwrGrupa tg = (CDNTwrb1.ITwrGrupa)Towar.Grupy.AddNew();
-                        tg = grupa;
+                        tg.GIDNumer = grupa.GIDNumer;
+                        tg.Kod = grupa.Kod;
+                        tg.Nazwa = grupa.Nazwa;
                     }
                 }
 

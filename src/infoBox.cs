@@ -722,10 +722,9 @@ namespace optimaEdi
 
         private void cbKategoriaImport_CheckedChanged(object sender, EventArgs e)
         {
-            // The register and category filters exclude each other. Setting the other box fires
-            // its handler once. That handler then writes back the value this box already has, so
-            // no further event fires and the two handlers do not loop.
-            checkBox1.Checked = !cbKategoriaImport.Checked;
+            // The register and category filters exclude each other: ticking one unticks the
+            // other, and unticking one leaves both off, for an unfiltered import.
+            if (cbKategoriaImport.Checked) checkBox1.Checked = false;
             dgvRodzaj.Enabled = cbKategoriaImport.Checked;
             refreshFiltr();
         }
@@ -801,9 +800,9 @@ namespace optimaEdi
 
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
         {
-            // Mirror of cbKategoriaImport_CheckedChanged. Only one of the two grids is enabled at
-            // a time.
-            cbKategoriaImport.Checked = !checkBox1.Checked;
+            // Mirror of cbKategoriaImport_CheckedChanged. At most one of the two grids is enabled
+            // at a time.
+            if (checkBox1.Checked) cbKategoriaImport.Checked = false;
             dgvRejestr.Enabled = checkBox1.Checked;
             refreshFiltr();
         }
@@ -884,8 +883,9 @@ namespace optimaEdi
                     }
                     Close();
                 }
-                catch (Exception)
+                catch (Exception blad)
                 {
+                    MessageBox.Show("Błąd :" + blad);
                 }
         }
     }

@@ -44,6 +44,9 @@ namespace optimaEdi.Tests
         public void ImportZamowienNaKorekte_importuje_zamowienia_i_koryguje_do_wyczerpania_faktur()
         {
             string firma = Faktury();
+            // With no scheme flagged and none in the settings there is nothing to import.
+            Program.LogowanieAutomatyczne();
+            dsPobieraniePlikow.pobierzIrealizujZamowienieKorekta();
             string z = Dane.Zrodlo();
             Properties.Settings.Default.ZamowieniaKorektySchemat = Dane.Schemat(firma, 1, 0, z, rodzaj: 308000, typDok: 308);
             OperacjeTests.Klik(OperacjeTests.Okno(), "bImportZamKorekta");

@@ -71,6 +71,9 @@ namespace optimaEdi.Tests
             Assert.Equal(1L, Convert.ToInt64(Sql(firma, "select count(*) from dbo.ImportLog")));
             ImportZOkna(ib =>
             {
+                Zaznacz(ib, "cbKategoriaImport", true);
+                Zaznacz(ib, "cbKategoriaImport", false);
+                Assert.False(((CheckBox)ib.Controls.Find("checkBox1", true)[0]).Checked);
                 Zaznacz(ib, "cbDaty", true);
                 ((DateTimePicker)ib.Controls.Find("dtpOd", true)[0]).Value = new DateTime(2026, 12, 1);
                 ((DateTimePicker)ib.Controls.Find("dtpDo", true)[0]).Value = new DateTime(2026, 12, 31);
@@ -116,6 +119,16 @@ namespace optimaEdi.Tests
             Assert.Equal(2, dsKsiegowosc.kkk);
             Assert.Equal(12L, Convert.ToInt64(Sql(firma, "select count(*) from CDN.DekretyNag")));
             Assert.Equal(13L, Convert.ToInt64(Sql(firma, "select count(*) from dbo.ImportLog")));
+            // Without the view the count cannot be read and the loop ends; the timer only rescues a loop that does not.
+            Stanowisko.Sql(firma, "DROP VIEW dbo.DekNagImpView");
+            bool widokOdtworzony = false;
+            using (Timer t = new Timer { Interval = 3000 })
+            {
+                t.Tick += (s, e) => { t.Stop(); widokOdtworzony = true; Sql(firma, "CREATE VIEW dbo.DekNagImpView AS SELECT * FROM dbo.DekNagZrodlo WHERE NOT EXISTS (SELECT 1 FROM dbo.ImportLog WHERE Log_IdZrodla = DeN_DeNId)"); };
+                t.Start();
+                OperacjeTests.Klik(OperacjeTests.Okno(), "bImpDek2");
+            }
+            Assert.False(widokOdtworzony);
         }
 
         [Fact]

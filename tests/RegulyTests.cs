@@ -55,6 +55,10 @@ namespace optimaEdi.Tests
             Assert.Equal(1L, Convert.ToInt64(Stanowisko.Sql(firma, "select Twr_TwGGIDNumer from CDN.Towary")));
             Assert.Equal(12.5, Convert.ToDouble(Stanowisko.Sql(firma, "select TwC_Wartosc from CDN.TwrCeny join CDN.DefCeny on DfC_Numer = TwC_Numer where DfC_Nazwa = 'Zakupu'")));
             Assert.Equal("5900000000024", d.Elements[0].OptimaKod);
+            dsDokument.ElementsRow herbata = d.Elements.AddElementsRow("Herbata", "HRB", "", "szt", "", 1, 1, 1, 23, 0, "", 0);
+            CDNTwrb1.ITowar towar = (CDNTwrb1.ITowar)typeof(dsDokumentOpt).GetMethod("getTowar", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { herbata, Program.Login.CreateSession(), null });
+            Assert.Equal("OGOLNA", ((CDNTwrb1.ITwrGrupa)towar.Grupy[0]).Kod);
         }
 
         [Fact]
@@ -128,8 +132,15 @@ namespace optimaEdi.Tests
             Assert.Equal(2, dgv.Rows.Count);
             Assert.Equal(3m, dgv.getCell(DateTime.Today.AddDays(-1).ToShortDateString(), "Gruszki").Value);
             Assert.Null(dgv.getCell(DateTime.Today.ToShortDateString(), "Jabłka, czerwone").Value);
-            Assert.Equal("( TwrNazwa = 'Jabłka. czerwone' AND Data = '" + DateTime.Today.AddDays(-1).ToShortDateString() + "')",
-                dgv.getCellFiltr(dgv.getCell(DateTime.Today.AddDays(-1).ToShortDateString(), "Jabłka, czerwone")));
+            Assert.Equal(4m, dgv.Plan.Plan.Select(dgv.getCellFiltr(dgv.getCell(DateTime.Today.AddDays(-1).ToShortDateString(), "Jabłka, czerwone")))
+                .Cast<dsPlanowanie.PlanRow>().Single().Ilosc);
+            // Rebuilt from a plan without the selected day, the selection falls back to the first column.
+            dgv.CurrentCell = dgv.getCell(DateTime.Today.AddDays(-1).ToShortDateString(), "Gruszki");
+            dgv.Plan = new dsPlanowanie();
+            dgv.Plan.dodaj("Gruszki", DateTime.Today.AddDays(1), 1);
+            dgv.FillUp();
+            Assert.False(dgv.Obliczenia);
+            Assert.True(dgv.Rows[0].Cells[0].Selected);
         }
 
         [Fact]
