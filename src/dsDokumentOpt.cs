@@ -1066,8 +1066,9 @@ namespace optimaEdi
                     {
                         NumerLokaluIndex = SellerStreetAndNumber.Length;
                     }
-                    int OstatniaCyfra = SellerStreetAndNumber.LastIndexOfAny(new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' }, Math.Max(NumerLokaluIndex - 1, 0));
-                    int IndexOfNumberInStreet = SellerStreetAndNumber.IndexOfAny(new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' }, SellerStreetAndNumber.LastIndexOf(' ', Math.Max(OstatniaCyfra, 0)) + 1);
+                    char[] Cyfry = new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' };
+                    int OstatniaCyfra = SellerStreetAndNumber.LastIndexOfAny(Cyfry, Math.Max(NumerLokaluIndex - 1, 0));
+                    int IndexOfNumberInStreet = SellerStreetAndNumber.IndexOfAny(Cyfry, SellerStreetAndNumber.LastIndexOf(' ', Math.Max(OstatniaCyfra, 0)) + 1);
                     if (IndexOfNumberInStreet == -1)
                     {
                         IndexOfNumberInStreet = SellerStreetAndNumber.Length;
