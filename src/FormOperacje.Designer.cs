@@ -30,10 +30,10 @@ namespace optimaEdi
             this.bImpDek2 = new System.Windows.Forms.Button();
             this.bUsunImporty = new System.Windows.Forms.Button();
             this.bMigracja = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.bImportEDI = new System.Windows.Forms.Button();
             this.bImportPlanow = new System.Windows.Forms.Button();
             this.bEksportWaga = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
+            this.bZamowieniaNaKorekte = new System.Windows.Forms.Button();
             this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
             this.bImportZamKorekta = new System.Windows.Forms.Button();
             this.bImportEDIZamKorekta = new System.Windows.Forms.Button();
@@ -182,7 +182,7 @@ namespace optimaEdi
             this.bUsunImporty.TabIndex = 14;
             this.bUsunImporty.Text = "UsunImporty";
             this.bUsunImporty.UseVisualStyleBackColor = true;
-            this.bUsunImporty.Click += new System.EventHandler(this.button1_Click);
+            this.bUsunImporty.Click += new System.EventHandler(this.bUsunImporty_Click);
             // 
             // bMigracja
             // 
@@ -194,15 +194,15 @@ namespace optimaEdi
             this.bMigracja.UseVisualStyleBackColor = true;
             this.bMigracja.Click += new System.EventHandler(this.bMigracja_Click);
             // 
-            // button1
+            // bImportEDI
             // 
-            this.button1.Location = new System.Drawing.Point(3, 32);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(258, 23);
-            this.button1.TabIndex = 16;
-            this.button1.Text = "Import EDI";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click_1);
+            this.bImportEDI.Location = new System.Drawing.Point(3, 32);
+            this.bImportEDI.Name = "bImportEDI";
+            this.bImportEDI.Size = new System.Drawing.Size(258, 23);
+            this.bImportEDI.TabIndex = 16;
+            this.bImportEDI.Text = "Import EDI";
+            this.bImportEDI.UseVisualStyleBackColor = true;
+            this.bImportEDI.Click += new System.EventHandler(this.bImportEDI_Click);
             // 
             // bImportPlanow
             // 
@@ -224,27 +224,27 @@ namespace optimaEdi
             this.bEksportWaga.UseVisualStyleBackColor = true;
             this.bEksportWaga.Click += new System.EventHandler(this.bEksportWaga_Click);
             // 
-            // button2
+            // bZamowieniaNaKorekte
             // 
-            this.button2.Location = new System.Drawing.Point(203, 90);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(258, 23);
-            this.button2.TabIndex = 19;
-            this.button2.Text = "Zamowienia na Korekte";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.bZamowieniaNaKorekte.Location = new System.Drawing.Point(203, 90);
+            this.bZamowieniaNaKorekte.Name = "bZamowieniaNaKorekte";
+            this.bZamowieniaNaKorekte.Size = new System.Drawing.Size(258, 23);
+            this.bZamowieniaNaKorekte.TabIndex = 19;
+            this.bZamowieniaNaKorekte.Text = "Zamowienia na Korekte";
+            this.bZamowieniaNaKorekte.UseVisualStyleBackColor = true;
+            this.bZamowieniaNaKorekte.Click += new System.EventHandler(this.bZamowieniaNaKorekte_Click);
             // 
             // flowLayoutPanel1
             // 
             this.flowLayoutPanel1.Controls.Add(this.bUruchomSchemat);
             this.flowLayoutPanel1.Controls.Add(this.bPlanowanie);
-            this.flowLayoutPanel1.Controls.Add(this.button1);
+            this.flowLayoutPanel1.Controls.Add(this.bImportEDI);
             this.flowLayoutPanel1.Controls.Add(this.bImportKolektor);
             this.flowLayoutPanel1.Controls.Add(this.bEksportKolektor);
             this.flowLayoutPanel1.Controls.Add(this.bEksportWaga);
             this.flowLayoutPanel1.Controls.Add(this.bEksportPCM);
             this.flowLayoutPanel1.Controls.Add(this.nudTrnId);
-            this.flowLayoutPanel1.Controls.Add(this.button2);
+            this.flowLayoutPanel1.Controls.Add(this.bZamowieniaNaKorekte);
             this.flowLayoutPanel1.Controls.Add(this.bRemoteImport);
             this.flowLayoutPanel1.Controls.Add(this.bImportPlanow);
             this.flowLayoutPanel1.Controls.Add(this.bImportZamKorekta);
@@ -323,10 +323,10 @@ namespace optimaEdi
         private System.Windows.Forms.Button bImpDek2;
         private System.Windows.Forms.Button bUsunImporty;
         private System.Windows.Forms.Button bMigracja;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button bImportEDI;
         private System.Windows.Forms.Button bImportPlanow;
         private System.Windows.Forms.Button bEksportWaga;
-        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.Button bZamowieniaNaKorekte;
         private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1;
         private System.Windows.Forms.Button bImportZamKorekta;
         private System.Windows.Forms.Button bImportEDIZamKorekta;

@@ -174,11 +174,11 @@ namespace  optimaEdi
                 dsKsiegowosc ks = new dsKsiegowosc();
                 ks.importujDekrety();
             }
-            catch (Exception eee)
+            catch (Exception blad)
             {
                 // Logs the full exception text, including the stack trace, to the progress window.
                 // Logout still follows in finally.
-                Program.po.addStep("wystąpił błąd" + eee);
+                Program.po.addStep("wystąpił błąd" + blad);
             }
             finally
             {
@@ -296,10 +296,10 @@ namespace  optimaEdi
         }
 
         /// <summary>
-        /// Wired to bUsunImporty. It opens a SQL connection with Program.Login after the ERP login
-        /// and passes 47 to usunDekretOptima.
+        /// Opens a SQL connection with Program.Login after the ERP login and passes 47 to
+        /// usunDekretOptima.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void bUsunImporty_Click(object sender, EventArgs e)
         {
             try
             {
@@ -352,10 +352,7 @@ namespace  optimaEdi
             mf.Show();
         }
 
-        /// <summary>
-        /// Wired to the button labelled Import EDI.
-        /// </summary>
-        private void button1_Click_1(object sender, EventArgs e)
+        private void bImportEDI_Click(object sender, EventArgs e)
         {
             try
             {
@@ -413,10 +410,9 @@ namespace  optimaEdi
         }
 
         /// <summary>
-        /// Wired to the button labelled Zamowienia na Korekte. It takes its transaction id from
-        /// nudTrnId.
+        /// Takes its transaction id from nudTrnId.
         /// </summary>
-        private void button2_Click(object sender, EventArgs e)
+        private void bZamowieniaNaKorekte_Click(object sender, EventArgs e)
         {
             try
             {

@@ -32,7 +32,7 @@ namespace optimaEdi.Tests
             Stanowisko.Sql(firma, "INSERT INTO CDN.TraElem (TrE_TrNId, TrE_Lp, TrE_TwrId, TrE_TwrKod, TrE_Ilosc) VALUES (20, 1, 1, 'MLK', 6)");
             FormOperacje f = OperacjeTests.Okno();
             ((NumericUpDown)f.Controls.Find("nudTrnId", true)[0]).Value = 20;
-            OperacjeTests.Klik(f, "button2");
+            OperacjeTests.Klik(f, "bZamowieniaNaKorekte");
             Assert.Equal(-3.0, Stanowisko.Sql(firma, "select sum(TrE_Ilosc) from CDN.TraElem join CDN.TraNag on TrN_TrNID = TrE_TrNId where TrN_ZwrId = 11"));
             Assert.Equal(-3.0, Stanowisko.Sql(firma, "select sum(TrE_Ilosc) from CDN.TraElem join CDN.TraNag on TrN_TrNID = TrE_TrNId where TrN_ZwrId = 10"));
             Assert.Equal(1L, Convert.ToInt64(Stanowisko.Sql(firma, "select count(*) from CDN.TraElem join CDN.TraNag on TrN_TrNID = TrE_TrNId where TrN_ZwrId = 11")));

@@ -121,7 +121,7 @@ namespace optimaEdi.Tests
             Directory.CreateDirectory(katalog);
             File.WriteAllText(Path.Combine(katalog, "fv.xml"), Edi);
             Dane.Schemat(firma, 11, 4, "", katalog: katalog);
-            Klik(Okno(), "button1");
+            Klik(Okno(), "bImportEDI");
             Assert.Equal("EDI/77", Stanowisko.Sql(firma, "select TrN_NumerObcy from CDN.TraNag"));
             Assert.Equal(2.0, Stanowisko.Sql(firma, "select TrE_Ilosc from CDN.TraElem"));
             Assert.Equal("kg", Stanowisko.Sql(firma, "select Twr_JM from CDN.Towary"));
