@@ -242,7 +242,7 @@ namespace  optimaEdi
         {
             // Counts the batches that complete. It is reset here and incremented only when
             // importujDekrety(10) returns without throwing.
-            dsKsiegowosc.kkk = 0;
+            dsKsiegowosc.liczbaPaczek = 0;
             while(true ) {
             try
             {
@@ -256,7 +256,7 @@ namespace  optimaEdi
                 Program.LogowanieAutomatyczne();
                 dsKsiegowosc ks = new dsKsiegowosc();
                 ks.importujDekrety(10);
-                dsKsiegowosc.kkk++;
+                dsKsiegowosc.liczbaPaczek++;
             }
             catch (Exception e)
             {
@@ -274,11 +274,9 @@ namespace  optimaEdi
             using (SqlCommand cm = new SqlCommand("select  count(*) from dbo.DekNagImpView ",dsDokument.conn))
             try
             {
-            object wynik = cm.ExecuteScalar();
             // ExecuteScalar returns an object, so the count goes through ToString and int.Parse. A
             // null or non-numeric result throws and ends the loop below.
-            int stan =int.Parse(wynik.ToString());
-            if(stan==0)break;
+            if(int.Parse(cm.ExecuteScalar().ToString())==0)break;
             }
             catch (Exception)
             {break;}
@@ -289,9 +287,6 @@ namespace  optimaEdi
             // objects are released before the next login.
             GC.Collect();
             GC.WaitForPendingFinalizers();
-            }
-            if(dsKsiegowosc.bledyNumery.Count >0)
-            {
             }
         }
 

@@ -12,7 +12,7 @@ namespace optimaEdi
 {
     public partial class dsKsiegowosc
     {
-        public static int kkk = 0;
+        public static int liczbaPaczek = 0;
         public static List<string> bledyNumery = new List<string>();
 
         public enum RodzajImportu

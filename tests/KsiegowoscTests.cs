@@ -116,7 +116,7 @@ namespace optimaEdi.Tests
                 Stanowisko.Sql(firma, "INSERT INTO dbo.DekNagZrodlo (DeN_DeNId, DeN_Dziennik, DeN_NrDowodu, DeN_DataDok) VALUES (@p0, 'PK', 'P' + @p0, '2026-12-01')", i);
             }
             OperacjeTests.Klik(OperacjeTests.Okno(), "bImpDek2");
-            Assert.Equal(2, dsKsiegowosc.kkk);
+            Assert.Equal(2, dsKsiegowosc.liczbaPaczek);
             Assert.Equal(12L, Convert.ToInt64(Sql(firma, "select count(*) from CDN.DekretyNag")));
             Assert.Equal(13L, Convert.ToInt64(Sql(firma, "select count(*) from dbo.ImportLog")));
             // Without the view the count cannot be read and the loop ends; the timer only rescues a loop that does not.
