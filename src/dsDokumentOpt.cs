@@ -102,9 +102,9 @@ namespace optimaEdi
 
 
 
-        public System.Collections.Generic.List<string> getMagazyny()
+        public List<string> getMagazyny()
         {
-            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+            List<string> list = new List<string>();
             // Returns each distinct warehouse symbol once, in the order in which the headers come.
             foreach (NaglowkiRow nag in Naglowki)
             {
@@ -397,16 +397,16 @@ namespace optimaEdi
             }
             CDNBase.AdoSession Sesja = Program.Login.CreateSession();
             this.KorektaZamowienia.Clear();
-            SqlDataAdapter untrkoZam = new SqlDataAdapter(DokumentLibrary.dsDokument.getZamowienieKorekta + "  and TrE_TrNId =" + TrNId, conn);
-            Program.po.addStep("Wykonuje zapytanie() " + untrkoZam.SelectCommand.CommandText);
+            SqlDataAdapter daKorektaZam = new SqlDataAdapter(DokumentLibrary.dsDokument.getZamowienieKorekta + "  and TrE_TrNId =" + TrNId, conn);
+            Program.po.addStep("Wykonuje zapytanie() " + daKorektaZam.SelectCommand.CommandText);
 
             try
-            { untrkoZam.Fill(KorektaZamowienia); }
+            { daKorektaZam.Fill(KorektaZamowienia); }
             catch (Exception err)
             {
                 MessageBox.Show("Błąd podczas pobierania danych " + err);
                 Program.po.addStep("Błąd podczas pobierania danych " + err);
-                Program.po.addStep("Query " + untrkoZam.SelectCommand.CommandText);
+                Program.po.addStep("Query " + daKorektaZam.SelectCommand.CommandText);
             }
             if (KorektaZamowienia.Count != 0)
             {
@@ -463,7 +463,7 @@ namespace optimaEdi
                                         // still needs and what the invoice line still allows; the
                                         // invoice side is negated first. Example: order needs 5,
                                         // invoice value -3, so 3 is proposed.
-                                        double Korekta = Math.Min((double)s[0].TrE_DoKorekty, (double)(-pozF.TrE_DoKorekty));
+                                        double Korekta = Math.Min(s[0].TrE_DoKorekty, -pozF.TrE_DoKorekty);
                                         pozF.TrE_IloscKorektaProp = Korekta;
                                         Program.po.addMainStep("Można skorygować element:" + pozF.TrE_Lp + " twrid: " + pozF.TrE_TwrId + " koreta o " + Korekta);
                                     }
@@ -535,7 +535,7 @@ namespace optimaEdi
                                 double iloscFS = 0;
                                 if (fr != null)
                                 {
-                                    iloscFS = (double)fr.TrE_IloscKorektaProp;
+                                    iloscFS = fr.TrE_IloscKorektaProp;
                                 }
                                 if (s.Length > 0)
                                 {
@@ -544,7 +544,7 @@ namespace optimaEdi
                                     // corrected.
                                     if (newPoz.Ilosc < 0)
                                     {
-                                        double Korekta = Math.Min((double)s[0].TrE_DoKorekty, -newPoz.Ilosc);
+                                        double Korekta = Math.Min(s[0].TrE_DoKorekty, -newPoz.Ilosc);
                                         newPoz.Ilosc = -Korekta;
                                         Program.po.addMainStep("Koryguje element:" + newPoz.Lp + " twr: " + newPoz.TowarKod + " koreta o " + Korekta);
 
@@ -590,12 +590,11 @@ namespace optimaEdi
                                 // The new document ID is known only after saving, so the
                                 // placeholder can be filled only at this point.
                                 insertOp = insertOp.Replace("FakturaID", splyw.ID.ToString());
-                                SqlCommand command;
-                                command = new SqlCommand(insertOp, conn);
+                                SqlCommand command = new SqlCommand(insertOp, conn);
                                 try
                                 {
                                     Program.po.addMainStep("Dodanie do bazy informacji o dokonanych korektach");
-                                    Object returnValue = command.ExecuteScalar();
+                                    command.ExecuteScalar();
                                 }
                                 catch (Exception exb)
                                 {
@@ -652,7 +651,7 @@ namespace optimaEdi
 
             public ImportResoult saveToOptima(Boolean loguj, int rodzajDokumentu, int typDokumentu, int KntId, string magazynSymbol, int DDF, bool zatwierdz, int fpId)
             {
-                ImportResoult reslut = new ImportResoult();
+                ImportResoult wynik = new ImportResoult();
             // With no lines nothing is saved, and the result keeps its default values.
             if (Elements.Count > 0)
             { 
@@ -863,8 +862,8 @@ namespace optimaEdi
                     }
                 Sesja.Save();
 
-                reslut.Id = newDokHaMag.ID;
-                reslut.Numer = newDokHaMag.NumerPelny;
+                wynik.Id = newDokHaMag.ID;
+                wynik.Numer = newDokHaMag.NumerPelny;
 
 
 
@@ -900,7 +899,7 @@ namespace optimaEdi
                     }
                 }
             }
-            return reslut;
+            return wynik;
 
         }
 
@@ -961,7 +960,7 @@ namespace optimaEdi
                     // If the tax id has letters before its first digit, the first two characters
                     // are taken as the country; for example "DE123" gives DE and 123. Otherwise PL
                     // is used.
-                    int indexTaxIDNumber = SellerTaxID.IndexOfAny(new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' }, 0);
+                    int indexTaxIDNumber = SellerTaxID.IndexOfAny(new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' }, 0);
                     string country = "PL";
                     string taxId = SellerTaxID;
 
@@ -1066,7 +1065,7 @@ namespace optimaEdi
                     {
                         NumerLokaluIndex = SellerStreetAndNumber.Length;
                     }
-                    char[] Cyfry = new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' };
+                    char[] Cyfry = new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
                     int OstatniaCyfra = SellerStreetAndNumber.LastIndexOfAny(Cyfry, Math.Max(NumerLokaluIndex - 1, 0));
                     int IndexOfNumberInStreet = SellerStreetAndNumber.IndexOfAny(Cyfry, SellerStreetAndNumber.LastIndexOf(' ', Math.Max(OstatniaCyfra, 0)) + 1);
                     if (IndexOfNumberInStreet == -1)
@@ -1107,28 +1106,28 @@ namespace optimaEdi
 
         public static CDNHeal.CfgGrupa getGrupa(String jm, AdoSession Sesja, int typ)
         {
-            CDNHeal.CfgGrupy gruppo = (CDNHeal.CfgGrupy)Sesja.CreateObject("CDN.CfgGrupy", null);
+            CDNHeal.CfgGrupy grupy = (CDNHeal.CfgGrupy)Sesja.CreateObject("CDN.CfgGrupy", null);
 
 
             //Wyszukiwanie
 
-            CDNHeal.CfgGrupa gruppa = null;
+            CDNHeal.CfgGrupa grupa = null;
             try
             {
-                gruppa = (CDNHeal.CfgGrupa)gruppo[
+                grupa = (CDNHeal.CfgGrupa)grupy[
                 " Gru_Typ=" + typ + " and Gru_Nazwa = '" + jm.Replace("'", "''") + "'"];
             }
             catch { }
             // When no group is found, a new one is added with the same name and description; it is
             // saved later with the session.
-            if (gruppa == null)
+            if (grupa == null)
             {
-                gruppa = (CDNHeal.CfgGrupa)gruppo.AddNew();
-                gruppa.Typ = typ;
-                gruppa.Nazwa = jm;
-                gruppa.Opis = jm;
+                grupa = (CDNHeal.CfgGrupa)grupy.AddNew();
+                grupa.Typ = typ;
+                grupa.Nazwa = jm;
+                grupa.Opis = jm;
             }
-            return (gruppa);
+            return (grupa);
         }
 
 
@@ -1255,10 +1254,10 @@ namespace optimaEdi
         public static dsSchematyImportu.ImportSchematRow getSchematPlany()
         {
             dsSchematyImportu.ImportSchematRow schemat = null;
-            int fd = Properties.Settings.Default.PlanSchemat;
-            if (fd != 0)
+            int idSchematu = Properties.Settings.Default.PlanSchemat;
+            if (idSchematu != 0)
             {
-                schemat = dsPobieraniePlikow.getSchemat(fd);
+                schemat = dsPobieraniePlikow.getSchemat(idSchematu);
             }
             else
             {
@@ -1270,10 +1269,10 @@ namespace optimaEdi
         public static dsSchematyImportu.ImportSchematRow getSchematEDI()
         {
             dsSchematyImportu.ImportSchematRow schemat = null;
-            int fd = Properties.Settings.Default.EDISchemat;
-            if (fd != 0)
+            int idSchematu = Properties.Settings.Default.EDISchemat;
+            if (idSchematu != 0)
             {
-                schemat = dsPobieraniePlikow.getSchemat(fd);
+                schemat = dsPobieraniePlikow.getSchemat(idSchematu);
             }
             else
             {
@@ -1285,10 +1284,10 @@ namespace optimaEdi
         public static dsSchematyImportu.ImportSchematRow getSchematDomyslny()
         {
             dsSchematyImportu.ImportSchematRow schemat = null;
-            int Dom = Properties.Settings.Default.DomyślnySchematImportu;
-            if (Dom != 0)
+            int idSchematu = Properties.Settings.Default.DomyślnySchematImportu;
+            if (idSchematu != 0)
             {
-                schemat = dsPobieraniePlikow.getSchemat(Dom);
+                schemat = dsPobieraniePlikow.getSchemat(idSchematu);
             }
             else
             {
@@ -1300,10 +1299,10 @@ namespace optimaEdi
         public static dsSchematyImportu.ImportSchematRow getSchematKorektaZamowien()
         {
             dsSchematyImportu.ImportSchematRow schemat = null;
-            int Dom = Properties.Settings.Default.ZamowieniaKorektySchemat;
-            if (Dom != 0)
+            int idSchematu = Properties.Settings.Default.ZamowieniaKorektySchemat;
+            if (idSchematu != 0)
             {
-                schemat = dsPobieraniePlikow.getSchemat(Dom);
+                schemat = dsPobieraniePlikow.getSchemat(idSchematu);
             }
             else
             {
@@ -1315,10 +1314,10 @@ namespace optimaEdi
         public static dsSchematyImportu.ImportSchematRow getSchematKolektor()
         {
             dsSchematyImportu.ImportSchematRow schemat = null;
-            int fd = Properties.Settings.Default.KolektorSchemat;
-            if (fd != 0)
+            int idSchematu = Properties.Settings.Default.KolektorSchemat;
+            if (idSchematu != 0)
             {
-                schemat = dsPobieraniePlikow.getSchemat(fd);
+                schemat = dsPobieraniePlikow.getSchemat(idSchematu);
             }
             else
             {
@@ -1348,8 +1347,8 @@ namespace optimaEdi
         {
 
             // Type 1 reads from a remote database, 11 to 20 from files, and 100 from the
-            // collector; after that, a scheme with Isc_Default 3 runs order corrections and 2 runs
-            // plan updates.
+            // collector; after that, an order-correction scheme runs order corrections and a plan
+            // scheme runs plan updates.
             if (schemat.Isc_Typ == 1)
             {
                 importujZodleglejBazy(schemat, pokażForm, ekranPosredni);
@@ -1366,13 +1365,13 @@ namespace optimaEdi
 
             if (procedura)
             {
-                if (schemat.Isc_Default == 3)
+                if (schemat.Isc_Default == (int)dsSchematyImportu.SchematDomyslny.ZamowieniaKorekty)
                 {
                     Program.po.addStep("Realizuj zamówienia na koremty dla schematu " + schemat.Isc_Name);   
                     dsDokumentOpt.PolaczSql(Program.Login);
                     realizujListeKorektNaZamowienie(loguj, conn, schemat);
                 }
-                else if (schemat.Isc_Default == 2)
+                else if (schemat.Isc_Default == (int)dsSchematyImportu.SchematDomyslny.Plany)
                 {
                     dsDokumentOpt.PolaczSql(Program.Login);
                     dsPlanowanie.updatePlany(conn, schemat.Isc_PreQuery);
