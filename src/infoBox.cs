@@ -24,10 +24,10 @@ namespace optimaEdi
         private Label label3;
         private Label lIle;
         private SplitContainer splitContainer1;
-        private DataGridView dataGridView1;
+        private DataGridView dgvDekNag;
         private BindingSource dekNagBindingSource;
         public dsKsiegowosc dsKsiegowosc1;
-        private CheckBox checkBox1;
+        private CheckBox cbRejestrImport;
         private DataGridView dgvRejestr;
         private BindingSource rejestryBindingSource;
         private CheckBox cbKategoriaImport;
@@ -57,7 +57,7 @@ namespace optimaEdi
         private DataGridViewTextBoxColumn DeN_Rok;
         private DataGridViewTextBoxColumn deNTSZalDataGridViewTextBoxColumn;
         private DataGridViewTextBoxColumn deNTSModDataGridViewTextBoxColumn;
-        private CheckBox checkBox2;
+        private CheckBox cbBledne;
         private Button bPominImport;
         private CheckBox cbAgreguj;
 
@@ -91,12 +91,12 @@ namespace optimaEdi
             this.label3 = new Label();
             this.lIle = new Label();
             this.splitContainer1 = new SplitContainer();
-            this.checkBox2 = new CheckBox();
+            this.cbBledne = new CheckBox();
             this.cbDaty = new CheckBox();
             this.label4 = new Label();
             this.dtpDo = new DateTimePicker();
             this.dtpOd = new DateTimePicker();
-            this.checkBox1 = new CheckBox();
+            this.cbRejestrImport = new CheckBox();
             this.dgvRejestr = new DataGridView();
             this.symbolDataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
             this.Ilosc = new DataGridViewTextBoxColumn();
@@ -108,7 +108,7 @@ namespace optimaEdi
             this.nazwaDataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn1 = new DataGridViewTextBoxColumn();
             this.kategorieBindingSource = new BindingSource(this.components);
-            this.dataGridView1 = new DataGridView();
+            this.dgvDekNag = new DataGridView();
             this.deNDeNIdDataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
             this.deNOObIdDataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
             this.deNDziennikDataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
@@ -140,7 +140,7 @@ namespace optimaEdi
             ((ISupportInitialize)(this.dsKsiegowosc1)).BeginInit();
             ((ISupportInitialize)(this.dgvRodzaj)).BeginInit();
             ((ISupportInitialize)(this.kategorieBindingSource)).BeginInit();
-            ((ISupportInitialize)(this.dataGridView1)).BeginInit();
+            ((ISupportInitialize)(this.dgvDekNag)).BeginInit();
             ((ISupportInitialize)(this.dekNagBindingSource)).BeginInit();
             this.SuspendLayout();
             // 
@@ -239,12 +239,12 @@ namespace optimaEdi
             this.splitContainer1.Orientation = Orientation.Horizontal;
             this.splitContainer1.Panel1.Controls.Add(this.bPominImport);
             this.splitContainer1.Panel1.Controls.Add(this.cbAgreguj);
-            this.splitContainer1.Panel1.Controls.Add(this.checkBox2);
+            this.splitContainer1.Panel1.Controls.Add(this.cbBledne);
             this.splitContainer1.Panel1.Controls.Add(this.cbDaty);
             this.splitContainer1.Panel1.Controls.Add(this.label4);
             this.splitContainer1.Panel1.Controls.Add(this.dtpDo);
             this.splitContainer1.Panel1.Controls.Add(this.dtpOd);
-            this.splitContainer1.Panel1.Controls.Add(this.checkBox1);
+            this.splitContainer1.Panel1.Controls.Add(this.cbRejestrImport);
             this.splitContainer1.Panel1.Controls.Add(this.dgvRejestr);
             this.splitContainer1.Panel1.Controls.Add(this.cbKategoriaImport);
             this.splitContainer1.Panel1.Controls.Add(this.dgvRodzaj);
@@ -254,21 +254,21 @@ namespace optimaEdi
             this.splitContainer1.Panel1.Controls.Add(this.bPrzerwijImport);
             this.splitContainer1.Panel1.Controls.Add(this.label3);
             this.splitContainer1.Panel1.Controls.Add(this.label2);
-            this.splitContainer1.Panel2.Controls.Add(this.dataGridView1);
+            this.splitContainer1.Panel2.Controls.Add(this.dgvDekNag);
             this.splitContainer1.Size = new Size(808, 441);
             this.splitContainer1.SplitterDistance = 216;
             this.splitContainer1.TabIndex = 6;
             // 
-            // checkBox2
+            // cbBledne
             // 
-            this.checkBox2.AutoSize = true;
-            this.checkBox2.Location = new Point(17, 187);
-            this.checkBox2.Name = "checkBox2";
-            this.checkBox2.Size = new Size(131, 17);
-            this.checkBox2.TabIndex = 14;
-            this.checkBox2.Text = "Pokaż błędne dekrety";
-            this.checkBox2.UseVisualStyleBackColor = true;
-            this.checkBox2.CheckedChanged += new EventHandler(this.checkBox2_CheckedChanged);
+            this.cbBledne.AutoSize = true;
+            this.cbBledne.Location = new Point(17, 187);
+            this.cbBledne.Name = "cbBledne";
+            this.cbBledne.Size = new Size(131, 17);
+            this.cbBledne.TabIndex = 14;
+            this.cbBledne.Text = "Pokaż błędne dekrety";
+            this.cbBledne.UseVisualStyleBackColor = true;
+            this.cbBledne.CheckedChanged += new EventHandler(this.cbBledne_CheckedChanged);
             // 
             // cbDaty
             // 
@@ -308,16 +308,16 @@ namespace optimaEdi
             this.dtpOd.TabIndex = 10;
             this.dtpOd.ValueChanged += new EventHandler(this.dtpOd_ValueChanged);
             // 
-            // checkBox1
+            // cbRejestrImport
             // 
-            this.checkBox1.AutoSize = true;
-            this.checkBox1.Location = new Point(580, 6);
-            this.checkBox1.Name = "checkBox1";
-            this.checkBox1.Size = new Size(117, 17);
-            this.checkBox1.TabIndex = 9;
-            this.checkBox1.Text = "Importuj wg rejestru";
-            this.checkBox1.UseVisualStyleBackColor = true;
-            this.checkBox1.CheckedChanged += new EventHandler(this.checkBox1_CheckedChanged);
+            this.cbRejestrImport.AutoSize = true;
+            this.cbRejestrImport.Location = new Point(580, 6);
+            this.cbRejestrImport.Name = "cbRejestrImport";
+            this.cbRejestrImport.Size = new Size(117, 17);
+            this.cbRejestrImport.TabIndex = 9;
+            this.cbRejestrImport.Text = "Importuj wg rejestru";
+            this.cbRejestrImport.UseVisualStyleBackColor = true;
+            this.cbRejestrImport.CheckedChanged += new EventHandler(this.cbRejestrImport_CheckedChanged);
             // 
             // dgvRejestr
             // 
@@ -425,12 +425,12 @@ namespace optimaEdi
             this.kategorieBindingSource.DataMember = "Kategorie";
             this.kategorieBindingSource.DataSource = this.dsKsiegowosc1;
             // 
-            // dataGridView1
+            // dgvDekNag
             // 
-            this.dataGridView1.AllowUserToAddRows = false;
-            this.dataGridView1.AutoGenerateColumns = false;
-            this.dataGridView1.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dataGridView1.Columns.AddRange(new DataGridViewColumn[] {
+            this.dgvDekNag.AllowUserToAddRows = false;
+            this.dgvDekNag.AutoGenerateColumns = false;
+            this.dgvDekNag.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dgvDekNag.Columns.AddRange(new DataGridViewColumn[] {
                 this.deNDeNIdDataGridViewTextBoxColumn,
                 this.deNOObIdDataGridViewTextBoxColumn,
                 this.deNDziennikDataGridViewTextBoxColumn,
@@ -446,14 +446,14 @@ namespace optimaEdi
                 this.DeN_Rok,
                 this.deNTSZalDataGridViewTextBoxColumn,
                 this.deNTSModDataGridViewTextBoxColumn});
-            this.dataGridView1.DataSource = this.dekNagBindingSource;
-            this.dataGridView1.Dock = DockStyle.Fill;
-            this.dataGridView1.Location = new Point(0, 0);
-            this.dataGridView1.Name = "dataGridView1";
-            this.dataGridView1.ReadOnly = true;
-            this.dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            this.dataGridView1.Size = new Size(808, 221);
-            this.dataGridView1.TabIndex = 0;
+            this.dgvDekNag.DataSource = this.dekNagBindingSource;
+            this.dgvDekNag.Dock = DockStyle.Fill;
+            this.dgvDekNag.Location = new Point(0, 0);
+            this.dgvDekNag.Name = "dgvDekNag";
+            this.dgvDekNag.ReadOnly = true;
+            this.dgvDekNag.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            this.dgvDekNag.Size = new Size(808, 221);
+            this.dgvDekNag.TabIndex = 0;
             // 
             // deNDeNIdDataGridViewTextBoxColumn
             // 
@@ -647,7 +647,7 @@ namespace optimaEdi
             ((ISupportInitialize)(this.dsKsiegowosc1)).EndInit();
             ((ISupportInitialize)(this.dgvRodzaj)).EndInit();
             ((ISupportInitialize)(this.kategorieBindingSource)).EndInit();
-            ((ISupportInitialize)(this.dataGridView1)).EndInit();
+            ((ISupportInitialize)(this.dgvDekNag)).EndInit();
             ((ISupportInitialize)(this.dekNagBindingSource)).EndInit();
             this.ResumeLayout(false);
         }
@@ -681,7 +681,7 @@ namespace optimaEdi
                 else return (int)nudPaczkaDok.Value;
             }
             // NumericUpDown throws if the value is outside its 0..1000000 range.
-            set { nudPaczkaDok.Value = (Decimal)value; }
+            set { nudPaczkaDok.Value = value; }
         }
         private void bImportuj_Click(object sender, EventArgs e)
         {
@@ -724,7 +724,7 @@ namespace optimaEdi
         {
             // The register and category filters exclude each other: ticking one unticks the
             // other, and unticking one leaves both off, for an unfiltered import.
-            if (cbKategoriaImport.Checked) checkBox1.Checked = false;
+            if (cbKategoriaImport.Checked) cbRejestrImport.Checked = false;
             dgvRodzaj.Enabled = cbKategoriaImport.Checked;
             refreshFiltr();
         }
@@ -749,7 +749,7 @@ namespace optimaEdi
         {
             get
             {
-                if (checkBox1.Checked && dgvRejestr.SelectedRows.Count > 0)
+                if (cbRejestrImport.Checked && dgvRejestr.SelectedRows.Count > 0)
                 {
                     DataGridViewRow dgvr = dgvRejestr.SelectedRows[0];
                     return ((dsKsiegowosc.RejestryRow)(((DataRowView)dgvr.DataBoundItem).Row)).Symbol;
@@ -798,12 +798,12 @@ namespace optimaEdi
             dekNagBindingSource.Filter = zapytanie;
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void cbRejestrImport_CheckedChanged(object sender, EventArgs e)
         {
             // Mirror of cbKategoriaImport_CheckedChanged. At most one of the two grids is enabled
             // at a time.
-            if (checkBox1.Checked) cbKategoriaImport.Checked = false;
-            dgvRejestr.Enabled = checkBox1.Checked;
+            if (cbRejestrImport.Checked) cbKategoriaImport.Checked = false;
+            dgvRejestr.Enabled = cbRejestrImport.Checked;
             refreshFiltr();
         }
 
@@ -856,24 +856,24 @@ namespace optimaEdi
             refreshFiltr();
         }
 
-        private void checkBox2_CheckedChanged(object sender, EventArgs e)
+        private void cbBledne_CheckedChanged(object sender, EventArgs e)
         {
             // Importing is disabled while faulty entries are listed. The entries are reloaded
             // using the current faulty and aggregate flags, and the displayed count is refreshed
             // from the reloaded table.
-            bImportuj.Enabled = !checkBox2.Checked;
-            dsKsiegowosc1.getDek(DokumentLibrary.dsDokument.conn,checkBox2.Checked, cbAgreguj.Checked);
+            bImportuj.Enabled = !cbBledne.Checked;
+            dsKsiegowosc1.getDek(DokumentLibrary.dsDokument.conn,cbBledne.Checked, cbAgreguj.Checked);
             ileDokumentow=dsKsiegowosc1.DekNag.Count;
         }
 
         private void bPominImport_Click(object sender, EventArgs e)
         {
             // Nothing happens when no row is selected.
-            if (dataGridView1.SelectedRows.Count > 0)
+            if (dgvDekNag.SelectedRows.Count > 0)
                 try
                 {
                     dsKsiegowosc.DekNagRow dekRow;
-                    foreach (DataGridViewRow dgvr in dataGridView1.SelectedRows)
+                    foreach (DataGridViewRow dgvr in dgvDekNag.SelectedRows)
                     {
                         dekRow = ((dsKsiegowosc.DekNagRow)(((DataRowView)dgvr.DataBoundItem).Row));
                         // Each selected entry is logged under the current SesId with the imported

@@ -60,7 +60,7 @@ namespace optimaEdi.Tests
             string firma = Dekrety();
             ImportZOkna(ib =>
             {
-                Zaznacz(ib, "checkBox1", true);
+                Zaznacz(ib, "cbRejestrImport", true);
                 DataGridView rejestry = (DataGridView)ib.Controls.Find("dgvRejestr", true)[0];
                 rejestry.ClearSelection();
                 rejestry.Rows[1].Selected = true;
@@ -73,7 +73,7 @@ namespace optimaEdi.Tests
             {
                 Zaznacz(ib, "cbKategoriaImport", true);
                 Zaznacz(ib, "cbKategoriaImport", false);
-                Assert.False(((CheckBox)ib.Controls.Find("checkBox1", true)[0]).Checked);
+                Assert.False(((CheckBox)ib.Controls.Find("cbRejestrImport", true)[0]).Checked);
                 Zaznacz(ib, "cbDaty", true);
                 ((DateTimePicker)ib.Controls.Find("dtpOd", true)[0]).Value = new DateTime(2026, 12, 1);
                 ((DateTimePicker)ib.Controls.Find("dtpDo", true)[0]).Value = new DateTime(2026, 12, 31);
@@ -99,7 +99,7 @@ namespace optimaEdi.Tests
         public void Pomin_loguje_zaznaczone_jako_obsluzone_bez_importu()
         {
             string firma = Dekrety();
-            using (Stanowisko.Kliknij<infoBox>("bPominImport", ib => ((DataGridView)ib.Controls.Find("dataGridView1", true)[0]).Rows[0].Selected = true))
+            using (Stanowisko.Kliknij<infoBox>("bPominImport", ib => ((DataGridView)ib.Controls.Find("dgvDekNag", true)[0]).Rows[0].Selected = true))
             {
                 OperacjeTests.Klik(OperacjeTests.Okno(), "bKsiegowosc");
             }
