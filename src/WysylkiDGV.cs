@@ -1,12 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.Collections;
-using System.Data.SqlClient;
-using System.Data.OleDb;
 using System.Linq;
-using System.ComponentModel;
 
 namespace optimaEdi
 {
@@ -97,19 +93,18 @@ namespace optimaEdi
         public void FillUp()
         {
             obliczenia = true;
-            int indexSh = 0;
+            int indexRow = 0;
             // Default column when nothing is selected. Column names use the same ToShortDateString
             // format, so this matches today's column.
             string indexCol = DateTime.Today.ToShortDateString();
             if (this.SelectedCells != null && this.SelectedCells.Count > 0)
             {
-                indexSh = this.SelectedCells[0].RowIndex;
+                indexRow = this.SelectedCells[0].RowIndex;
                 indexCol = this.SelectedCells[0].OwningColumn.Name;
             }
 
             CleanUp();
 
-            int colIndex;
             DateTime dt = plan.pierwszyDzien;
             DateTime ostatniDzien = plan.ostatniDzien;
             // Columns always run through today, even when the plan ends earlier, so the default
@@ -127,7 +122,7 @@ namespace optimaEdi
                 col.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
                 col.ReadOnly = true;
-                colIndex = Columns.Add(col);
+                Columns.Add(col);
             }
 
             indeksyWierszy = new Hashtable();
@@ -146,14 +141,14 @@ namespace optimaEdi
                 // names up.
                 foreach (string TwrNazwa in plan.Towary.Keys)
                 {
-                    Hashtable hrn = (Hashtable)plan.Towary[TwrNazwa];
-                    foreach (string Data in hrn.Keys)
+                    Hashtable dni = (Hashtable)plan.Towary[TwrNazwa];
+                    foreach (string Data in dni.Keys)
                     {
                         var cell = getCell(Data, TwrNazwa);
                         // Quantities are rounded to whole units, e.g. 12.5m becomes 12 because
                         // Math.Round uses banker's rounding. The cell keeps a decimal, which Sumuj
                         // later casts back.
-                        cell.Value = Math.Round((decimal)hrn[Data], 0);
+                        cell.Value = Math.Round((decimal)dni[Data], 0);
                     }
                 }
                 ReadOnly = true;
@@ -173,15 +168,15 @@ namespace optimaEdi
                 {
                     // A rebuilt plan may have fewer rows or other days than before; fall back to
                     // the first row or column.
-                    if (indexSh >= Rows.Count)
+                    if (indexRow >= Rows.Count)
                     {
-                        indexSh = 0;
+                        indexRow = 0;
                     }
                     if (!Columns.Contains(indexCol))
                     {
                         indexCol = Columns[0].Name;
                     }
-                    Rows[indexSh].Cells[indexCol].Selected = true;
+                    Rows[indexRow].Cells[indexCol].Selected = true;
                 }
                 // Makes the reselected cell current, so ZaznaczWiersz and ZnaczKolumne act on it.
                 if (SelectedCells!=null && SelectedCells.Count>0) CurrentCell = SelectedCells[0];
@@ -233,8 +228,8 @@ namespace optimaEdi
             if (obliczenia == false)
             {
                 obliczenia = true;
-                Hashtable w = new Hashtable();
-                Hashtable k = new Hashtable();
+                Hashtable wiersze = new Hashtable();
+                Hashtable kolumny = new Hashtable();
                 decimal val;
                 string rowName;
                 decimal rowVal;
@@ -251,55 +246,55 @@ namespace optimaEdi
                             // Sums are keyed by the name without the current suffix, so a previous
                             // sum does not change the key.
                             rowName = rowName.Split('|')[0];
-                            if (w.ContainsKey(rowName))
+                            if (wiersze.ContainsKey(rowName))
                             {
-                                rowVal = (decimal)w[rowName];
+                                rowVal = (decimal)wiersze[rowName];
                                 rowVal += val;
 
-                                w[rowName] = rowVal;
+                                wiersze[rowName] = rowVal;
                             }
                             else
                             {
-                                w.Add(rowName, val);
+                                wiersze.Add(rowName, val);
                             }
 
                             colName = Columns[dc.ColumnIndex].Name;
-                            if (k.ContainsKey(colName))
+                            if (kolumny.ContainsKey(colName))
                             {
-                                rowVal = (decimal)k[colName];
-                                rowVal += val;
+                                colVal = (decimal)kolumny[colName];
+                                colVal += val;
 
-                                k[colName] = rowVal;
+                                kolumny[colName] = colVal;
                             }
                             else
                             {
-                                k.Add(colName, val);
+                                kolumny.Add(colName, val);
                             }
                         }
                     }
                 }
 
-                foreach (DataGridViewRow dc in Rows)
+                foreach (DataGridViewRow row in Rows)
                 {
-                    if (dc.HeaderCell.Value != null)
+                    if (row.HeaderCell.Value != null)
                     {
-                        rowName = (string)dc.HeaderCell.Value;
+                        rowName = (string)row.HeaderCell.Value;
                         rowName = rowName.Split('|')[0];
                         if (Sumowanie)
                         {
                             rowVal = 0;
-                            if (w.ContainsKey(rowName))
+                            if (wiersze.ContainsKey(rowName))
                             {
-                                rowVal = (decimal)w[rowName];
+                                rowVal = (decimal)wiersze[rowName];
                             }
 
                             // Rows with no selected cells show 0 rather than no sum, e.g.
                             // "Product|\n0".
-                            dc.HeaderCell.Value = rowName + "|\n" + rowVal;
+                            row.HeaderCell.Value = rowName + "|\n" + rowVal;
                         }
                         else
                         {
-                            dc.HeaderCell.Value = rowName;
+                            row.HeaderCell.Value = rowName;
                         }
                     }
                 }
@@ -311,9 +306,9 @@ namespace optimaEdi
                     if (Sumowanie)
                     {
                         colVal = 0;
-                        if (k.ContainsKey(colName))
+                        if (kolumny.ContainsKey(colName))
                         {
-                            colVal = (decimal)k[colName];
+                            colVal = (decimal)kolumny[colName];
                         }
                         // The old suffix is cut off before the new one is appended, so repeated
                         // calls do not stack sums.
@@ -351,9 +346,9 @@ namespace optimaEdi
             if (this.CurrentCell != null)
             {
                 obliczenia = true;
-                foreach (DataGridViewRow dc in this.Rows)
+                foreach (DataGridViewRow row in this.Rows)
                 {
-                    dc.Cells[this.CurrentCell.ColumnIndex].Selected = true;
+                    row.Cells[this.CurrentCell.ColumnIndex].Selected = true;
                 }
                 obliczenia = false;
                 OnSelectionChanged(null);
