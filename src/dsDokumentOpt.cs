@@ -960,7 +960,7 @@ namespace optimaEdi
                     // If the tax id has letters before its first digit, the first two characters
                     // are taken as the country; for example "DE123" gives DE and 123. Otherwise PL
                     // is used.
-                    int indexTaxIDNumber = SellerTaxID.IndexOfAny(new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' }, 0);
+                    int indexTaxIDNumber = SellerTaxID.IndexOfAny(Cyfry, 0);
                     string country = "PL";
                     string taxId = SellerTaxID;
 
@@ -1050,6 +1050,8 @@ namespace optimaEdi
         }
 
 
+        static readonly char[] Cyfry = new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
+
         private CDNHeal.IAdres GetAdres(ref CDNHeal.IAdres Adres)
         {
             try
@@ -1065,7 +1067,6 @@ namespace optimaEdi
                     {
                         NumerLokaluIndex = SellerStreetAndNumber.Length;
                     }
-                    char[] Cyfry = new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
                     int OstatniaCyfra = SellerStreetAndNumber.LastIndexOfAny(Cyfry, Math.Max(NumerLokaluIndex - 1, 0));
                     int IndexOfNumberInStreet = SellerStreetAndNumber.IndexOfAny(Cyfry, SellerStreetAndNumber.LastIndexOf(' ', Math.Max(OstatniaCyfra, 0)) + 1);
                     if (IndexOfNumberInStreet == -1)
